@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class AimFunc : GameStateFunction {
+
+    public override void Execute(GameControl gamecontrol) 
+	{
+		gamecontrol.aimBeforeShoot();
+
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CourseStep
+{
+	public int step;
+	public string desc;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+public class DrawArrowFunc : GameStateFunction
+{
+    public override void Execute(GameControl gamecontrol)
+    {
+        gamecontrol.DrawArrow();
+
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DsecPrimitive {
+
+	public int id;
+	public string desc = string.Empty;
+
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+public class GameCourseData
+{
+	public int id;
+	public List<CourseStep> steps;
+}

@@ -1,0 +1,7 @@
+public class GameFailedFunc : GameStateFunction
+{
+    public override void Execute(GameControl gamecontrol)
+    {
+        gamecontrol.GameFailedProc();
+    }
+}

@@ -1,0 +1,7 @@
+public class GameOverFunc : GameStateFunction
+{
+	public override void Execute(GameControl gamecontrol)
+	{
+		gamecontrol.GameOverProc();
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameStateFunction {
+	public virtual void Execute(GameControl gamecontrol){
+	}
+}

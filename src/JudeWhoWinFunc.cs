@@ -1,0 +1,9 @@
+public class JudeWhoWinFunc : GameStateFunction
+{
+    public JudeWhoWinFunc() {}
+
+    public override void Execute(GameControl gamecontrol)
+    {
+        gamecontrol.JudeWhoWin();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MoveToCenterFunc :GameStateFunction {
+	
+	
+	override public void Execute (GameControl gamecontrol) {
+		gamecontrol.MoveToBridleCenter ();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ShootForecastFunc : GameStateFunction {
+
+	public override void Execute (GameControl gamecontrol)
+	{
+		gamecontrol.ShootForecast ();
+	}
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TrainingChest : MonoBehaviour {
+    public int chestId;
+    public void ClickChest()
+    {
+
+    }
+}

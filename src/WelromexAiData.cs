@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+public class WelromexAiData
+{
+    public int id;
+    public List<GameAiMatch> matchData;
+}
