@@ -14,7 +14,7 @@ public class AimTimeManager : MonoBehaviour
     }
     void Update()
     {
-        if ((GameDataManager.gameMode == GameMode.learn || GameDataManager.gameMode == GameMode.drawPrize)) //新手关卡不显示瞄准时间计时
+        if ((GameDataManager.gameMode == GameMode.course || GameDataManager.gameMode == GameMode.drawPrize)) //新手关卡不显示瞄准时间计时
         {
             return;
         }

@@ -550,7 +550,7 @@ public class ClassicControl : GameControl
             isPlayHeartBeat = false;
         }
 
-		if (shootResult == ShootResult.perfectShoot)
+		if (shootResult == ShootResult.perfecet)
 		{
 			shooterManager.arrow.transform.GetComponent<ArrowObj>().StartRotaion();
 		}
@@ -1326,7 +1326,7 @@ public class ClassicControl : GameControl
 
         // Without a scripted behaviour the AI always shoots its own target, unless the branch
         // above fired.
-        if (ClassicWelromexMatch.GetInstance().GetAiBehavior() == AiBehavior.none)
+        if (ClassicWelromexMatch.GetInstance().GetAiBehavior() == AiBehavior.normal)
         {
             return false;
         }
@@ -1633,7 +1633,7 @@ public class ClassicControl : GameControl
     {
         // Each frame of flight checks for a miss. Only a perfect shot changes the time scale.
         CheckArrowOutBridle();
-        if (shootResult == ShootResult.perfectShoot)
+        if (shootResult == ShootResult.perfecet)
         {
             TimeScaleChange();
         }
@@ -1952,7 +1952,7 @@ public class ClassicControl : GameControl
         // A perfect shot gets a new camera shooting time, and the velocity is scaled by old time /
         // new time so the arrow still arrives with the camera. Example: 1.2 s becoming 1.5 s gives
         // a ratio of 0.8, so a velocity of 20 becomes 16.
-        if(shootResult == ShootResult.perfectShoot)
+        if(shootResult == ShootResult.perfecet)
         {
             //调整时间
             float rawTime = cameraManager.timeShooting;

@@ -10,7 +10,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Assets._Scripts.ConfigModule;
 
 public class ClassicDataManager
 {

@@ -35,7 +35,7 @@ public class EnvironmentManager : MonoBehaviour {
     public void ResetWindParam(int count = 0)
     {
 		//如果是过关
-		if( GameDataManager.gameMode == GameMode.normal 
+		if( GameDataManager.gameMode == GameMode.train 
 			|| GameDataManager.gameMode == GameMode.mission
 			|| GameDataManager.gameMode == GameMode.drawPrize)
 		{

@@ -1,18 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum EquipRecomStatus
-{
-	invalid,
-	expired,
-	tryOnce,
-	tryOneday,
-	tryWeek,
-	notPurchased,
-    noUse,
-}
-
-
 public class EquipDataManager
 {
 	public const int playerCount = 1;

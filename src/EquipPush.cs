@@ -42,7 +42,7 @@ public class EquipPush : MonoBehaviour {
 		string pathSprite = UIBaseManager.GetUiSpritePath ("EquipShop/");
 		pathSprite += equipData.itemPath;
 		if (txtCharacteristic != null) {
-			if (equipData.chrct != Characteristic.Null) {
+			if (equipData.chrct != EquipCharacteristic.none) {
 				txtCharacteristic.gameObject.SetActive (true);
 				txtCharacteristic.text = EquipDataManager.GetChrctDesc (equipData);
 			} else {
@@ -55,7 +55,7 @@ public class EquipPush : MonoBehaviour {
 			Destroy (obj.transform.GetChild (j).gameObject);
 		}
 		for (int i = 0; i < equipData.levelDataList.Count; i++) {
-			if (equipData.levelDataList[i].propType == (int)PropType.Crit) {
+			if (equipData.levelDataList[i].propType == (int)PropType.stability) {
 				continue;
 			}
 			int typeInt = equipData.levelDataList [i].propType;

@@ -258,7 +258,7 @@ public class GameControl : MonoBehaviour
 				beginShoot();
 			}
 		}
-		else if(status == ShootStatus.showPlayerTurn)
+		else if(status == ShootStatus.showSence)
 		{
 			ShowPlayerTurn();
 		}

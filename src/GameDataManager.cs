@@ -1,11 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum CurrencyType { gold, diamond}
 
 public class GameDataManager : MonoBehaviour {
 
     
+    public const int PLAYER_COUNT = 2;     //一场比赛的选手数
     public static Vector2 screenScale = new Vector2(1, 1);
 	public static float fixedDeltaTime = 0.02f;
 

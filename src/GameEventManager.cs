@@ -28,7 +28,7 @@ public class GameEventManager
         GameEventSubscriber gameSubscriber = null;
         switch(type)
         {
-            case GameEventType.firstlevup:
+            case GameEventType.firstLevup:
                 gameSubscriber = new FirstLevupSubscriber();
                 break;
             case GameEventType.levup:

@@ -714,7 +714,7 @@ public class GameLevTargetManager
     {
         if (isSuccess)
         {
-            if (GameDataManager.gameMode == GameMode.MultiPlayer)
+            if (GameDataManager.gameMode == GameMode.train)
             {
                 EquipData eData = EquipDataManager.GetCurEquipData(EquipType.arrow);
 
@@ -723,7 +723,7 @@ public class GameLevTargetManager
             }
             else
             {
-                // 训练模式下本次无法获得奖励
+                // 其他模式下本次无法获得奖励
                 award = 0;
             }
         }

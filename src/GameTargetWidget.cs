@@ -1,22 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-public enum GameTargetType {
-	drawTarget = 1,
-	firstHitMelon_Propeller = 2,
-	firstHitMelon_Gyro = 3,
-	firstHitMelon_Plane = 4,
-	firstHit_Gyro = 5,
-	firstHit_Plane = 6,
-	firstHit_Car = 7,
-	firstHit_Structer = 8,
-	firstHit_Helicopter = 9,
-	screenTime = 10,
-	surviveAfterDisapear = 11,
-	ringsNum = 12,
-	firstHitCircle2 = 13,
-	firstHitCircle3 = 14,
-	overMax = 15
-}
 public enum SpecialType {
 	invisiable,
 	rotating

@@ -101,7 +101,7 @@ public class GameUiManger : GameUiBaseManager
 
     protected override void AwakeProc()
     {
-        UiInit();
+        UIBaseManager.UiInit();
         gameSenceInitor = GameObject.Find("SenceInit").GetComponent<GameSenceInitor>();
         isGameUiClick = false;
         gameControl = gameSenceInitor.gameController.GetComponent<GameControl>();
@@ -240,9 +240,9 @@ public class GameUiManger : GameUiBaseManager
                 }
                 else if (gameControl.getShootStatus() == ShootStatus.drawArrow)
                 {
-                    if (GetBorderCount() > 0)
+                    if (UIBaseManager.GetBorderCount() > 0)
                     {
-                        PopBorder();
+                        UIBaseManager.PopBorder();
                     }
                     else
                     {
@@ -258,9 +258,9 @@ public class GameUiManger : GameUiBaseManager
             }
             else
             {
-                if (GetBorderCount() > 0)
+                if (UIBaseManager.GetBorderCount() > 0)
                 {
-                    PopBorder();
+                    UIBaseManager.PopBorder();
                 }
                 else
                 {
@@ -302,7 +302,7 @@ public class GameUiManger : GameUiBaseManager
         Image imgHead = btmGameData.transform.Find("imghead").GetComponent<Image>();
         if (GameSDKManager.s_instance.isGoogleLogin)
         {
-            RefreshHeadImage(imgHead, TextrueIndex.selfHead);
+            UIBaseManager.RefreshHeadImage(imgHead, TextrueIndex.selfHead);
         }
     }
 
@@ -311,11 +311,11 @@ public class GameUiManger : GameUiBaseManager
     {
         string imgPath = "imgTarget" + index;
         GameObject imgTarget = palMission.transform.Find(imgPath).gameObject;
-        imgTarget.GetComponent<Image>().overrideSprite = Resources.Load(GetUiSpritePath("mission/renwu_2"), typeof(Sprite)) as Sprite;
+        imgTarget.GetComponent<Image>().overrideSprite = Resources.Load(UIBaseManager.GetUiSpritePath("mission/renwu_2"), typeof(Sprite)) as Sprite;
 
         GameObject tx_rw_n_wc = imgTarget.transform.Find("tx_rw_n_wc").gameObject;
         tx_rw_n_wc.SetActive(true);
-        StartCoroutine(HideObjDelay(2f, tx_rw_n_wc));
+        StartCoroutine(UIBaseManager.HideObjDelay(2f, tx_rw_n_wc));
     }
 
     /** 更新通过图标.*/
@@ -443,7 +443,7 @@ public class GameUiManger : GameUiBaseManager
         }
         isShowNative = true;
         Image palNative = palPause.transform.Find("palNative").GetComponent<Image>();
-        ShowNativeAdv(palNative, cvsPause.GetComponent<Canvas>());
+        UIBaseManager.ShowNativeAdv(palNative, cvsPause.GetComponent<Canvas>());
     }
 
 
@@ -462,7 +462,7 @@ public class GameUiManger : GameUiBaseManager
         }
         isShowNative = true;
         Image palNative = palFinish.transform.Find("palNative").GetComponent<Image>();
-        ShowNativeAdv(palNative, cvsPause.GetComponent<Canvas>());
+        UIBaseManager.ShowNativeAdv(palNative, cvsPause.GetComponent<Canvas>());
     }
 
     public override void ShowNativeAdv()
@@ -473,7 +473,7 @@ public class GameUiManger : GameUiBaseManager
         }
         isShowNative = true;
         Image palNative = palPause.transform.Find("palNative").GetComponent<Image>();
-        ShowNativeAdv(palNative, cvsPause.GetComponent<Canvas>());
+        UIBaseManager.ShowNativeAdv(palNative, cvsPause.GetComponent<Canvas>());
     }
 
 
@@ -844,7 +844,7 @@ public class GameUiManger : GameUiBaseManager
             Image imgTargetPass = palTargetInPause.transform.Find(imgBtmTargetJStr).Find("imgTargetPass").gameObject.GetComponent<Image>();
             if (GameLevTargetManager.IsPassTarget(j, isFail))
             {
-                imgTargetPass.overrideSprite = Resources.Load(GetUiSpritePath("mission/renwu_2"), typeof(Sprite)) as Sprite;
+                imgTargetPass.overrideSprite = Resources.Load(UIBaseManager.GetUiSpritePath("mission/renwu_2"), typeof(Sprite)) as Sprite;
             }
         }
     }
@@ -932,7 +932,7 @@ public class GameUiManger : GameUiBaseManager
     {
         MusicManager.PlaySoundWithEvent(SoundEvent.clickBtn);
         GameLevTargetManager.ResetTargetData();
-        PushAndGotoSenceCvs("cvsTrainFinish", true, false);
+        UIBaseManager.PushAndGotoSenceCvs("cvsTrainFinish", true, false);
     }
 
     public override void ClickBtnGoLogo()
@@ -1033,8 +1033,8 @@ public class GameUiManger : GameUiBaseManager
 
 
         GameObject guangGo = imgPass.transform.Find("tx_gkn_hqjbfaguang").gameObject;
-        StartCoroutine(ShowObjDelay(0.7f, guangGo.gameObject));
-        StartCoroutine(HideObjDelay(2.5f, guangGo.gameObject));
+        StartCoroutine(UIBaseManager.ShowObjDelay(0.7f, guangGo.gameObject));
+        StartCoroutine(UIBaseManager.HideObjDelay(2.5f, guangGo.gameObject));
     }
 
     public override void ShowPassTarget(int index, int order = 0)
@@ -1057,7 +1057,7 @@ public class GameUiManger : GameUiBaseManager
         MusicManager.StopMusic();
         MusicManager.PlayBGM(0);
 
-        PushUiName("cvsEquipShop", false);
+        UIBaseManager.PushUiName("cvsEquipShop", false);
         UmengTrack.Track(UmengTrack.TRACK_ID.Level, 3, GameDataManager.GetGameLevData().umengID);
         gameControl.setShootStatus(ShootStatus.gameOver);
     }
@@ -1067,7 +1067,7 @@ public class GameUiManger : GameUiBaseManager
     public void ShowExtraArrowBorder()
     {
         palMaskGame.SetActive(true);
-        ScaleInImage(palPayForMoreArrow.GetComponent<Image>());
+        UIBaseManager.ScaleInImage(palPayForMoreArrow.GetComponent<Image>());
     }
 
 
@@ -1075,7 +1075,7 @@ public class GameUiManger : GameUiBaseManager
     public void HideExtraArrowBorder()
     {
         palMaskGame.SetActive(false);
-        ScaleOutImage(palPayForMoreArrow.GetComponent<Image>());
+        UIBaseManager.ScaleOutImage(palPayForMoreArrow.GetComponent<Image>());
     }
 
 
@@ -1232,7 +1232,7 @@ public class GameUiManger : GameUiBaseManager
             MissionDataManager.RemoveMissionAfterAward(MissionDataManager.curIndex);
         }
 
-        PushAndGotoSenceCvs("cvsMissionSelect", true, false);
+        UIBaseManager.PushAndGotoSenceCvs("cvsMissionSelect", true, false);
     }
 
     public void ClickSkipNo()
@@ -1267,7 +1267,7 @@ public class GameUiManger : GameUiBaseManager
     {
         yield return new WaitForSeconds(0.5f);
         string strContent = "Add " + addCount.ToString("D") + " Arrow";
-        Text txtAwardArrow = TextFadeIn("txtAwardArrow", cvsGame.transform, strContent);
+        Text txtAwardArrow = UIBaseManager.TextFadeIn("txtAwardArrow", cvsGame.transform, strContent);
         StartCoroutine(RemoveGmoDelay(txtAwardArrow.gameObject, 1.5f));
     }
 
@@ -1689,14 +1689,14 @@ public class GameUiManger : GameUiBaseManager
     public void AddExtralArrowAndRefresh(int addCount)
     {
         string strContent = "+" + addCount;
-        CreateFlyToTargetObj("extralArrow", btmGameData.transform.Find("imgArrow").gameObject, this, strContent, cvsGame.transform, 0.8f, true);
+        UIBaseManager.CreateFlyToTargetObj("extralArrow", btmGameData.transform.Find("imgArrow").gameObject, this, strContent, cvsGame.transform, 0.8f, true);
         StartCoroutine(RefreshScoreDelay(0.8f));
     }
 
     public void AddExtralPoint(int addCount)
     {
         string strContent = "+" + addCount + " point";
-        CreateFlyToTargetObjNoScale("extralScore", btmGameData.transform.Find("palScore").gameObject, this, strContent, cvsGame.transform, 1.5f, true);
+        UIBaseManager.CreateFlyToTargetObjNoScale("extralScore", btmGameData.transform.Find("palScore").gameObject, this, strContent, cvsGame.transform, 1.5f, true);
         StartCoroutine(RefreshScoreDelay(1.5f));
     }
 
@@ -1706,7 +1706,7 @@ public class GameUiManger : GameUiBaseManager
         btmPrize.transform.SetParent(cvsGame.transform, false);
         GameObject prizeShow = btmPrize.transform.Find("prizeShow").gameObject;
         SetSmallPrizeInfo(prizeShow, prizeInfo);
-        TextBtmMoveUp(btmPrize.GetComponent<Image>(), 200, 0.5f);
+        UIBaseManager.TextBtmMoveUp(btmPrize.GetComponent<Image>(), 200, 0.5f);
         StartCoroutine(RemoveGmoDelay(btmPrize, 2f));
     }
 }

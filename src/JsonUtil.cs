@@ -27,7 +27,7 @@ public class JsonUtil{
 			gameLevData.obstacle = gameLevDatas[i]["obstacle"].AsInt;
 			gameLevData.isOverAdvance = gameLevDatas[i]["isOverAdvance"].AsBool;
 			gameLevData.specId = gameLevDatas[i]["specId"].AsInt;
-			if(gameLevData.bridleMoveType == TargetType.statical || gameLevData.bridleMoveType == TargetType.olympics){
+			if(gameLevData.bridleMoveType == TargetType.stationary || gameLevData.bridleMoveType == TargetType.olympics){
 				gameLevData.bridleMoveRange = 0;
 				gameLevData.bridleMoveCycle = 0;
 			}else{
@@ -304,7 +304,7 @@ public class JsonUtil{
 			gameLevData.distBridle = gameLevDatas[i]["distBridle"].AsFloat;
 			gameLevData.bridleMoveType = (TargetType)gameLevDatas[i]["bridleMoveType"].AsInt;
 			gameLevData.isOverAdvance = gameLevDatas[i]["isOverAdvance"].AsBool;
-			if(gameLevData.bridleMoveType == TargetType.statical || gameLevData.bridleMoveType == TargetType.olympics){
+			if(gameLevData.bridleMoveType == TargetType.stationary || gameLevData.bridleMoveType == TargetType.olympics){
 				gameLevData.bridleMoveRange = 0;
 				gameLevData.bridleMoveCycle = 0;
 			}else{				
@@ -343,7 +343,7 @@ public class JsonUtil{
 			gameLevData.distBridle = gameLevDatas[i]["distBridle"].AsFloat;
 			gameLevData.bridleMoveType = (TargetType)gameLevDatas[i]["bridleMoveType"].AsInt;
 			gameLevData.isOverAdvance = gameLevDatas[i]["isOverAdvance"].AsBool;
-			if(gameLevData.bridleMoveType == TargetType.statical || gameLevData.bridleMoveType == TargetType.olympics){
+			if(gameLevData.bridleMoveType == TargetType.stationary || gameLevData.bridleMoveType == TargetType.olympics){
 				gameLevData.bridleMoveRange = 0;
 				gameLevData.bridleMoveCycle = 0;
 			}else{				
@@ -577,7 +577,7 @@ public class JsonUtil{
 			daily.id = giftDatas[i]["id"].AsInt;
 			daily.desc = (string)giftDatas[i]["desc"];
 			daily.type = (GiftType)giftDatas[i]["type"].AsInt;
-			if(daily.type == GiftType.giftBag || daily.type == GiftType.winGame){
+			if(daily.type == GiftType.gradeLev || daily.type == GiftType.winGame){
 				JSONNode levDatas  = giftDatas[i]["levData"];
 				int count = levDatas.Count;
 				List<GiftLevData> levList = new List<GiftLevData>();
@@ -627,7 +627,7 @@ public class JsonUtil{
 			daily.priceDesc = (string)giftDatas[i]["priceDesc"];
 			daily.imgPath = (string)giftDatas[i]["img"];
 			daily.type = (GiftType)giftDatas[i]["type"].AsInt;
-			if(daily.type != GiftType.giftBag && daily.type != GiftType.winGame){
+			if(daily.type != GiftType.gradeLev && daily.type != GiftType.winGame){
 				JSONNode awardDatas = giftDatas[i]["awardDatas"];
 				int count = awardDatas.Count;
 				List<RechargeAwardData> levList = new List<RechargeAwardData>();

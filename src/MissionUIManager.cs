@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 using System;
-using GameDataEditor;
 using System.Linq;
 
 public class MissionUIManager : MonoBehaviour
@@ -627,7 +626,7 @@ public class MissionUIManager : MonoBehaviour
     /// </summary>
     public void ClickBtnReflushBegan()
     {
-        UIBaseManager.MakeBtnScale(btnAdvForFlush);
+        UIBaseManager.MakeBtnScale(btnAdvForFlush, true);
     }
 
     public void ClickBtnReflushCancel()
@@ -789,7 +788,7 @@ public class MissionUIManager : MonoBehaviour
 
     public void ClickBtnPayChallengeCDBegan()
     {
-        UIBaseManager.MakeBtnScale(btnPayForChallengeCD);
+        UIBaseManager.MakeBtnScale(btnPayForChallengeCD, true);
     }
 
     public void ClickBtnPayChallengeCDCancle()
@@ -799,7 +798,7 @@ public class MissionUIManager : MonoBehaviour
 
     public void ClickBtnAdvChallengeCDBegan()
     {
-        UIBaseManager.MakeBtnScale(btnAdvForChallengeCD);
+        UIBaseManager.MakeBtnScale(btnAdvForChallengeCD, true);
     }
 
     public void ClickBtnAdvChallengeCDCancle()

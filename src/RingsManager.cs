@@ -37,7 +37,7 @@ public class RingsManager : MonoBehaviour {
     public void RefreshUi() {
         text.text = totalScore.ToString();
         
-        if(GameDataManager.gameMode == GameMode.normal) {
+        if(GameDataManager.gameMode == GameMode.train) {
             txtTargetScore.text = "/" + GameLevTargetManager.GetTargetConf((int)LevTargetType.roundCount).passData;
 
         }

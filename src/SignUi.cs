@@ -221,7 +221,7 @@ public class SignUi : MonoBehaviour
         GameObject imgCanReceive = item.transform.Find("imgCanReceive").gameObject;
         imgCanReceive.gameObject.SetActive(false);
         Image imgReceived = item.transform.Find("imgReceived").GetComponent<Image>();
-        UIBaseManager.FideIn(imgReceived, delay: 0.5f, ease: Ease.Linear);
+        UIBaseManager.FideIn(imgReceived, duration: 0.5f, ease: Ease.Linear);
 
         SignInData data = SignInDataManager.GetSignData(curIndex);
         StartCoroutine(UIBaseManager.RefreshCurrcencyDelay(topUiManager, 0.8f, data.awtype));

@@ -34,7 +34,7 @@ public class SpecialMovement : TargetMovement
     {
         // Parameters are loaded only in classic, mission and draw-prize modes; otherwise moveType
         // keeps its current value.
-        if (GameDataManager.gameMode == GameMode.classic || GameDataManager.gameMode == GameMode.mission || GameDataManager.gameMode == GameMode.drawPrize)
+        if (GameDataManager.gameMode == GameMode.classicsolo || GameDataManager.gameMode == GameMode.mission || GameDataManager.gameMode == GameMode.drawPrize)
         {
             GameLevData ld = GameDataManager.GetGameLevData();
             SpecicalTargetData data = SpecicalTargetsData.GetSpecialData(ld.bridleMoveType,ld.specId);

@@ -23,7 +23,7 @@ public class SplineTargetMovement:TargetMovement
 
     protected override void InitTargetMoveParam()
     {
-        if (GameDataManager.gameMode == GameMode.practice || GameDataManager.gameMode == GameMode.mission 
+        if (GameDataManager.gameMode == GameMode.train || GameDataManager.gameMode == GameMode.mission 
             || GameDataManager.gameMode==GameMode.drawPrize)
         {
             GameLevData gameLevData = GameDataManager.GetGameLevData();

@@ -56,7 +56,7 @@ public class TargetMovement : MonoBehaviour
     protected virtual void InitTargetMoveParam()
     {
         // Modes not listed keep the inspector values.
-        if (GameDataManager.gameMode == GameMode.practice || GameDataManager.gameMode == GameMode.mission
+        if (GameDataManager.gameMode == GameMode.train || GameDataManager.gameMode == GameMode.mission
             || GameDataManager.gameMode==GameMode.drawPrize)
         {
             GameLevData gameLevData = GameDataManager.GetGameLevData();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Ragnaroek;
 using UnityEngine.UI;
 
 public class TranlevUiManager : MonoBehaviour
@@ -143,7 +142,7 @@ public class TranlevUiManager : MonoBehaviour
         {
             GoPlayGame();
         }
-		Android_Unity_Ads.m_Android_Unity_Ads.TDstatisticsStart (GameDataManager.curTrainLevel.ToString ());
+		Android_Unity_Ads.m_Android_Unity_Ads.TDstatisticsStart (GameDataManager.curTrainLevel.ToString (), null, null, null);
 		Debug.Log("关卡" + GameDataManager.curTrainLevel);
     }
 

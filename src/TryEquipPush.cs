@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Ragnaroek;
 using UnityEngine.UI;
 
 public class TryEquipPush : EquipPush {

@@ -23,7 +23,7 @@ public class UmengTrack
         miniGame=17,            //小游戏
 
     }
-    public static void Track(TRACK_ID id,int para1,string spara1,string spara2,float fpara1,float fpara2)
+    public static void Track(TRACK_ID id,int para1,string spara1 = "",string spara2 = "",float fpara1 = 0,float fpara2 = 0)
     {
         Debug.Log("CallAndroid track:onUmengEvent");
     }

@@ -80,6 +80,7 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
+		public int renderQueue = 2000;
 		public Material() { }
 		public Material(Material m) { color = m.color; mainTexture = m.mainTexture; }
 	}
@@ -123,7 +124,7 @@ namespace UnityEngine
 		public static void UnloadUnusedAssets() { }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119, Mouse0 = 323 }
+	public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119, X = 120, Mouse0 = 323 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{

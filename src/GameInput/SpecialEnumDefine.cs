@@ -294,6 +294,12 @@ public enum LayerIndex{
     equipShop,
 }
 
+//关卡目标索引
+public enum LevTargetType
+{
+    roundCount = 0,     //第一个目标：本关要求的环数
+}
+
 public enum LoadProductsStatus
 {
     notStart = 0,
@@ -367,6 +373,13 @@ public enum SDKStatus
     idle=0,
     waiting,        //正在操作
     compelete,      //完成处理
+}
+
+//充值类型 (DoBilling 的 eid)
+public enum RechargeType
+{
+    common = 1,
+    gift = 2,
 }
 
 //射击结果
