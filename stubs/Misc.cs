@@ -352,10 +352,12 @@ namespace UnityEngine
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
 		public void Call(string method, params object[] args) { }
-		public T Call<T>(string method, params object[] args) => default(T);
+		public T Call<T>(string method, params object[] args) => Answer<T>();
 		public void CallStatic(string method, params object[] args) { }
-		public T CallStatic<T>(string method, params object[] args) => default(T);
-		public T GetStatic<T>(string field) => default(T);
+		public T CallStatic<T>(string method, params object[] args) => Answer<T>();
+		public T GetStatic<T>(string field) => Answer<T>();
+		// A Java object asked for (the current activity, say) is another stand-in; any value is its default.
+		static T Answer<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("") : default(T);
 		public void Dispose() { }
 	}
 	public class AndroidJavaClass : AndroidJavaObject
