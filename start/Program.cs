@@ -1,0 +1,62 @@
+// The start program: does the engine's part for the Loading scene and no more. It creates the
+// LoadingManager's object with the objects its inspector fields name, runs frames until the loading
+// has finished and the next scene is active, and prints that scene's name.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+	public static LoadingManager CreateLoadingScene()
+	{
+		GameObject canvas = new GameObject("cvsLoading");
+		canvas.AddComponent<Canvas>();
+		GameObject palNative = new GameObject("palNative");
+		palNative.AddComponent<Image>();
+		palNative.transform.SetParent(canvas.transform, false);
+		GameObject loadingObj = new GameObject("LoadingManager");
+		loadingObj.transform.SetParent(canvas.transform, false);
+		LoadingManager loading = loadingObj.AddComponent<LoadingManager>();
+		loading.txtLoding = new GameObject("txtLoding", typeof(Text));
+		loading.imgLoding2 = new GameObject("imgLoding2", typeof(Image));
+		loading.imgLoding3 = new GameObject("imgLoding3", typeof(Image));
+		loading.imgLoding4 = new GameObject("imgLoding4", typeof(Image));
+		loading.tips = new GameObject("tips");
+		foreach (GameObject child in new[] { loading.txtLoding, loading.imgLoding2, loading.imgLoding3, loading.imgLoding4, loading.tips })
+		{
+			child.transform.SetParent(loadingObj.transform, false);
+		}
+		for (int i = 1; i <= 3; i++)
+		{
+			GameObject tip = new GameObject("tip" + i, typeof(Text));
+			tip.SetActive(false);
+			tip.transform.SetParent(loading.tips.transform, false);
+		}
+		return loading;
+	}
+
+	/// <summary>Runs frames until the game data is loaded and a scene has been made active; returns its name.</summary>
+	public static string RunLoading(int maxFrames = 3600)
+	{
+		for (int frame = 0; frame < maxFrames; frame++)
+		{
+			Engine.Frame();
+			if (GameDataManager.isGameInit && SceneManager.history.Count > 0)
+			{
+				return SceneManager.GetActiveScene().name;
+			}
+		}
+		throw new TimeoutException("the loading did not finish in " + maxFrames + " frames");
+	}
+
+	public static int Main()
+	{
+		CreateLoadingScene();
+		string scene = RunLoading();
+		PlayerPrefs.Save();
+		string ui = UIBaseManager.GetTopUiName();
+		Console.WriteLine("Loaded scene: " + scene + (string.IsNullOrEmpty(ui) ? "" : " (" + ui + ")"));
+		return 0;
+	}
+}
