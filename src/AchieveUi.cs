@@ -237,7 +237,7 @@ public class AchieveUi : MonoBehaviour
             }
             else if (data.awtype[i] == AwardType.strength)
             {
-                GameDataManager.ChangeDiamond(data.award[i]);
+                GameDataManager.ChangeStrenth(data.award[i]);
             }
 
             GameObject tarObj = topUiManager.GetConsumablesImage(data.awtype[i]);

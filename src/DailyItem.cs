@@ -23,7 +23,6 @@ public class DailyItem : MonoBehaviour {
 
     public void click() {
         dailyUi.ClickBtnReceive(index);
-        dailyUi.ClickBtnReceive(index);
         Android_Unity_Ads.m_Android_Unity_Ads.TDstatisticsStart(null, null, null,"1");
         Debug.Log("成就");
     }

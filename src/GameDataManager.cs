@@ -426,7 +426,7 @@ public class GameDataManager : MonoBehaviour {
 		{
 			return ClassicDataManager.GetCurClassicData().bridleMoveType;
 		}
-		else if(gameMode == GameMode.drawPrize)
+		else if(gameMode == GameMode.rush)
 		{
 			return RushDataManager.GetCurRushData().bridleMoveType;
 		}

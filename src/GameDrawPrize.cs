@@ -338,7 +338,7 @@ public class GameDrawPrize : MonoBehaviour
         }
         else if (prizeInfo.awardType == AwardType.strength)
         {
-            GameDataManager.ChangeProp((GamePropType)prizeInfo.id, prizeInfo.count);
+            GameDataManager.ChangeStrenth(prizeInfo.count);
             UmengTrack.Track(UmengTrack.TRACK_ID.miniGame, 0, "strength", string.Empty, prizeInfo.count, 1);
         }
         else if (prizeInfo.awardType == AwardType.equip)

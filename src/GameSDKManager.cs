@@ -1268,7 +1268,7 @@ public class GameSDKManager : MonoBehaviour
 			else if(eventType == SDKEventType.viewAdvForSkipMission)
 			{
 				result = "SkipMission";
-				((MissionUIManager)callbackClass).SkipMissionFailedCallback();
+				((MissionUIManager)callbackClass).ViewAdvForSkipMissionCallback();
 			}
 		}
 		else
@@ -1339,7 +1339,7 @@ public class GameSDKManager : MonoBehaviour
 			else if(eventType == SDKEventType.viewAdvForDrawPrize)
 			{
 				result = "video_refreshchallenge";
-				((GameUiManger)callbackClass).ViewAdvForExtralArrow();
+				((GameUiManger)callbackClass).ViewAdvForExtralArrowFailed();
 			}
 			else if(eventType == SDKEventType.viewAdvForTrain)
 			{
@@ -1356,7 +1356,7 @@ public class GameSDKManager : MonoBehaviour
 			else if(eventType == SDKEventType.viewAdvForSkipMission)
 			{
 				result = "SkipMission";
-				((MissionUIManager)callbackClass).ReflushMissionsFailedCallback();
+				((MissionUIManager)callbackClass).SkipMissionFailedCallback();
 			}
 		}
 		if(GameConfig.isUseSDK)
@@ -1671,6 +1671,10 @@ public class GameSDKManager : MonoBehaviour
 		else if(callbackClass.name == "CoinShopUiController")
 		{
 			((CoinsShopUi)callbackClass).BuyCallback(ret);
+		}
+		else if(callbackClass is RechargetGiftUi)
+		{
+			((RechargetGiftUi)callbackClass).BuyCallback(ret);
 		}
 	}
 

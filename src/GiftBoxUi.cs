@@ -147,7 +147,7 @@ public class GiftBoxUi : MonoBehaviour {
 					UmengTrack.Track (UmengTrack.TRACK_ID.BonusItem, 4, "diamond", string.Empty,
 						levData.award [i], (float)1);
 				} else if (levData.awtype [i] == AwardType.strength) {
-					GameDataManager.ChangeDiamond (levData.award [i]);
+					GameDataManager.ChangeStrenth (levData.award [i]);
 				}
 				GameObject obj = topUiManager.GetConsumablesImage (levData.awtype [i]);
 				StartCoroutine (UIBaseManager.RefreshCurrcencyDelay (this.topUiManager, 0.8f,levData.awtype [i]));

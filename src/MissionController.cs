@@ -40,6 +40,7 @@ public class MissionController : GameControl
         if (cutDownTime > 0f)
         {
             missionUiManager.BeginRefreshLastTime();
+            isCutDown = true;
         }
     }
     #endregion

@@ -119,6 +119,7 @@ public class MissionItemManager : MonoBehaviour {
         {
             SpriteFrameManager.BatchStop();//动帧先停掉
             isDeleting = true;
+            string umengID = MissionDataManager.GetCurMissionData(index).umengID;
             missionUIManager.RecharSuccess(index);
             missionUIManager.ReOrderMissionItems(index);
             missionUIManager.UnEnableContentGrid();
@@ -126,8 +127,7 @@ public class MissionItemManager : MonoBehaviour {
             //检查并刷新
             missionUIManager.CheckRefreshMission();
             CheckHasUnlockNewEquip ();
-            UmengTrack.Track(UmengTrack.TRACK_ID.Missions, 0, "complete",
-                                 MissionDataManager.GetCurMissionData(index).umengID, 0f, 0f);
+            UmengTrack.Track(UmengTrack.TRACK_ID.Missions, 0, "complete", umengID, 0f, 0f);
         }
 
     }

@@ -231,7 +231,7 @@ public class SignUi : MonoBehaviour
         Vector3 pos = btnReceive.transform.localPosition;
         pos.y += 50;
         var objImg = UIBaseManager.AwardPromMoveUp(btnReceive.transform.parent, 75, data.awtype, data.award, pos);
-        UIBaseManager.DestroyObjDelay(1.5f, objImg.gameObject);
+        StartCoroutine(UIBaseManager.DestroyObjDelay(1.5f, objImg.gameObject));
     }
 
     // <summary>

@@ -57,6 +57,7 @@ public class StrengthShopUi : MonoBehaviour
 
     public void RechargeEvent()
     {
+        isBuying = true;
         StartCoroutine(RecharSuccess());
     }
     

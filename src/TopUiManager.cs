@@ -133,7 +133,7 @@ public class TopUiManager : MonoBehaviour {
         initPos.x += 75;
         initPos.y -= 75;
         Image btmAward = UIBaseManager.AwardPromMoveUp(btnStrength.transform.parent, 75f, Type, award, initPos);
-        UIBaseManager.DestroyObjDelay(1.5f, btmAward.gameObject);
+        StartCoroutine(UIBaseManager.DestroyObjDelay(1.5f, btmAward.gameObject));
     }
 
 

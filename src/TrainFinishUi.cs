@@ -547,6 +547,7 @@ public class TrainFinishUi : MonoBehaviour
         }
         isBuyStrength = true;
         isBuying = true;
+        StartCoroutine(ReleaseStrength());
         StartCoroutine(CheckBuyStrength());
         topUi.ClickBtnStrength();
     }

@@ -271,7 +271,7 @@ public class TrainLeveBtnManager : MonoBehaviour {
         yield return new WaitForSeconds(delay);
         Vector3 initPos = new Vector3(120, 0, 0);
         Image btmTicket = UIBaseManager.AwardPromMoveUp(chest.transform, 75, Type, award, initPos);
-        UIBaseManager.DestroyObjDelay(1.5f, btmTicket.gameObject);
+        StartCoroutine(UIBaseManager.DestroyObjDelay(1.5f, btmTicket.gameObject));
         yield break; 
     }
 

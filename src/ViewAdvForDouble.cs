@@ -170,7 +170,7 @@ public class ViewAdvForDouble : MonoBehaviour
         yield return new WaitForSeconds(delay);
         Vector3 initPos = transform.position;
         Image btmAward = UIBaseManager.AwardPromWorldMoveUp(transform.parent, 75, Type, award,initPos);  
-        UIBaseManager.DestroyObjDelay(1.5f, btmAward.gameObject);
+        StartCoroutine(UIBaseManager.DestroyObjDelay(1.5f, btmAward.gameObject));
     }
     
     
