@@ -118,7 +118,9 @@ public class AIChallegeDataManager
 			}
 
 			p.level = levOfPlaer;
+			p.InitLevData();
 		}		
+		isChallengeAIReady = true;
 	}
 	static int GetPlayerLev(int ring)
 	{

@@ -278,6 +278,7 @@ public class ChallengeRankingManager : MonoBehaviour
             isPrepareGame = true;
             ChallengeDataManager.ResetChallengeData();
             AIChallegeDataManager.InitAiData();
+            AIChallegeDataManager.GeneralAiPlayerByLev(ChallengeDataManager.GetChallengeBestRings());
             // Invoke finds the method by this string, so renaming ReflushTicekt silently stops the
             // refresh.
             Invoke("ReflushTicekt", 0.5f);

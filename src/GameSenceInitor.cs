@@ -24,7 +24,7 @@ public class GameSenceInitor : MonoBehaviour {
 	public void InitGameController() {
 		if (GameDataManager.gameMode == GameMode.classicsolo) {
 			gameController = ResourceManager.CreateGameObjFullPath (ResourceManager.pathGamePref + "core/ClassicController");
-		} else if (GameDataManager.gameMode == GameMode.train) {
+		} else if (GameDataManager.gameMode == GameMode.train || GameDataManager.gameMode == GameMode.challenge) {
 			gameController = ResourceManager.CreateGameObjFullPath (ResourceManager.pathGamePref + "core/GameController");
 		} else if (GameDataManager.gameMode == GameMode.mission) {
 			gameController = ResourceManager.CreateGameObjFullPath (ResourceManager.pathGamePref + "core/MissionController");

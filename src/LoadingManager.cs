@@ -128,6 +128,7 @@ public class LoadingManager : MonoBehaviour {
 		PrizeDataManager.InitPrizeData ();
 		yield return null;
 		MissionDataManager.InitMissionData ();
+		ChallengeDataManager.InitChallengeData ();
 		yield return null;
 		RushDataManager.LoadLocalData ();
 		ClassicDataManager.LoadLocalData ();
