@@ -112,10 +112,12 @@ namespace UnityEngine
 			return null;
 		}
 		public static Object Load(string path) => (Object)LoadText(path) ?? new AudioClip { name = Path.GetFileName(path) };
+		/// <summary>Prefabs are not written; the tests may put a blank one at a path here.</summary>
+		public static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 		public static Object Load(string path, Type type)
 		{
 			if (type == typeof(TextAsset)) return LoadText(path);
-			if (type == typeof(GameObject) || type == typeof(Object)) return null;
+			if (type == typeof(GameObject) || type == typeof(Object)) return prefabs.TryGetValue(path, out GameObject prefab) ? prefab : null;
 			Object placeholder = (Object)Activator.CreateInstance(type, true);
 			placeholder.name = Path.GetFileName(path);
 			return placeholder;
