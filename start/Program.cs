@@ -12,6 +12,7 @@ public static class Program
 	{
 		GameObject canvas = new GameObject("cvsLoading");
 		canvas.AddComponent<Canvas>();
+		canvas.AddComponent<CanvasScaler>();
 		GameObject palNative = new GameObject("palNative");
 		palNative.AddComponent<Image>();
 		palNative.transform.SetParent(canvas.transform, false);

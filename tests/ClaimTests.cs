@@ -1,0 +1,74 @@
+using UnityEngine;
+using Xunit;
+
+public class ClaimTests
+{
+	[Fact]
+	public void ASignInIsClaimedOnceADayAndKept()
+	{
+		World.Load();
+		Assert.True(SignInDataManager.CheckCanReceive());
+		Assert.Equal(1, SignInDataManager.GetCurSignData().id);
+
+		SignInDataManager.ReceiveSign();
+
+		Assert.False(SignInDataManager.CheckCanReceive());
+		Assert.Equal(2, SignInDataManager.GetCurSignData().id);
+		PlayerPrefs.Reload();
+		World.Restart();
+		Assert.Equal(1, SignInDataManager.receiveCount);
+		Assert.False(SignInDataManager.CheckCanReceive());
+	}
+
+	[Fact]
+	public void ADailyTaskIsCompletedByItsProgressAndThenReceived()
+	{
+		World.Load();
+		int index = 0;
+		while (DailyDataManager.GetDailyDataShow(index).task == TaskType.completeDaily)
+		{
+			index++;
+		}
+		DailyData task = DailyDataManager.GetDailyDataShow(index);
+
+		DailyDataManager.AddCompPercetCount(task.task, task.passdata - 1);
+		Assert.False(DailyDataManager.CheckCompleteTask(task.task));
+		Assert.Equal(TaskStatus.notComplete, DailyDataManager.GetShowTaskStatus(index));
+		DailyDataManager.AddCompPercetCount(task.task, 1);
+		Assert.True(DailyDataManager.CheckCompleteTask(task.task));
+		Assert.Equal(TaskStatus.completed, DailyDataManager.GetShowTaskStatus(index));
+
+		DailyDataManager.ReceiveTask(index);
+
+		Assert.Equal(TaskStatus.received, DailyDataManager.GetShowTaskStatus(index));
+	}
+
+	[Fact]
+	public void AnAchievementIsReachedByTheGoldWonAndReceivedOnce()
+	{
+		World.Load();
+		Assert.Equal(AchieveStatus.notComplete, AchievementDataManager.GetAchieveStatus(AchievementType.winTotalGold));
+
+		GameDataManager.ChangeGold(1000);
+		Assert.Equal(AchieveStatus.completed, AchievementDataManager.GetAchieveStatus(AchievementType.winTotalGold));
+		AchievementDataManager.ReceiveProc(AchievementType.winTotalGold);
+
+		Assert.Equal(AchieveStatus.received, AchievementDataManager.GetAchieveStatus(AchievementType.winTotalGold));
+	}
+
+	[Fact]
+	public void AChestPaysItsAwardsAndIsMarkedReceived()
+	{
+		World.Load();
+		int gold = GameDataManager.gold, diamond = GameDataManager.diamond;
+		Assert.False(ChestDataManager.GetChestReceiveBitMap(0));
+
+		ChestDataManager.ReceiveChest(1);
+
+		Assert.Equal(gold + 100, GameDataManager.gold);
+		Assert.Equal(diamond + 1, GameDataManager.diamond);
+		Assert.True(ChestDataManager.GetChestReceiveBitMap(0));
+		ChestDataManager.ReceiveChest(9);                                  // no such chest: nothing paid
+		Assert.Equal(gold + 100, GameDataManager.gold);
+	}
+}
