@@ -1,5 +1,6 @@
 // The start program: does the engine's part for the Loading scene and no more. It creates the
-// LoadingManager's object with the objects its inspector fields name, runs frames until the loading
+// scene's loading object (SceneLoading, the LoadingManager that runs every frame) with the objects
+// its inspector fields name, runs frames until the loading
 // has finished and the next scene is active, and prints that scene's name.
 using System;
 using UnityEngine;
@@ -18,7 +19,9 @@ public static class Program
 		palNative.transform.SetParent(canvas.transform, false);
 		GameObject loadingObj = new GameObject("LoadingManager");
 		loadingObj.transform.SetParent(canvas.transform, false);
-		LoadingManager loading = loadingObj.AddComponent<LoadingManager>();
+		loadingObj.SetActive(false);
+		new GameObject("imgLoading", typeof(Image), typeof(SpriteAnimation)).transform.SetParent(loadingObj.transform, false);
+		LoadingManager loading = loadingObj.AddComponent<SceneLoading>();
 		loading.txtLoding = new GameObject("txtLoding", typeof(Text));
 		loading.imgLoding2 = new GameObject("imgLoding2", typeof(Image));
 		loading.imgLoding3 = new GameObject("imgLoding3", typeof(Image));
@@ -34,6 +37,7 @@ public static class Program
 			tip.SetActive(false);
 			tip.transform.SetParent(loading.tips.transform, false);
 		}
+		loadingObj.SetActive(true);
 		return loading;
 	}
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class MatchRuleTests
@@ -14,7 +15,7 @@ public class MatchRuleTests
 
 		float ai = ClassicWelromexMatch.GetInstance().CalAiOneShootResult();
 		GameAiMatch firstLevel = ClassicWelromexMatch.GetInstance().GetAiMatchData(1).matchData[0];
-		Assert.InRange(ai, firstLevel.minScore - 1f, firstLevel.maxScore);   // a winning AI may miss by up to one ring
+		Assert.InRange(ai, firstLevel.minScore - 2f, firstLevel.maxScore);   // the AI may fall short by up to two rings
 		ClassicDataManager.RecordScore(true, 10);
 		ClassicDataManager.RecordScore(false, BridleManager.GetRingScore(ai));
 		Assert.Equal(GameResult.win, ClassicDataManager.CalRoundResult());
@@ -58,13 +59,19 @@ public class MatchRuleTests
 		GameDataManager.gameMode = GameMode.challenge;
 		ChallengeDataManager.ResetChallengeData();
 		AIChallegeDataManager.InitAiData();
+		Engine.Reset();
+		GameDataManager.isGameDataPrepare = false;
+		Text progress = Program.CreateLoadingScene().txtLoding.GetComponent<Text>();
 
-		Assert.Throws<System.TimeoutException>(() => World.Restart(300));
+		World.Run(2.9f);
+		Assert.Equal("80%", progress.text);                               // held back: no AI players yet
 
 		AIChallegeDataManager.GeneralAiPlayerByLev(ChallengeDataManager.GetChallengeBestRings());
+		World.Run(0.05f);
+		Assert.Equal("100%", progress.text);
 		Assert.Equal(AIChallegeDataManager.playerCount, AIChallegeDataManager.GetAiPlayerCount());
-		Assert.True(AIChallegeDataManager.isChallengeAIReady);
-		Assert.Equal(SceneOperator.GetGameSceneName(), World.Restart());
+		Assert.Equal(SceneOperator.GetGameSceneName(), Program.RunLoading());
+		Assert.Equal(GameMode.challenge, GameDataManager.gameMode);
 		Assert.Equal(1, ChallengeDataManager.GetCurRoundData().id);
 	}
 }

@@ -31,15 +31,6 @@ public static class World
 		return Program.RunLoading();
 	}
 
-	/// <summary>Goes back to the Loading scene with the game data already loaded, as a mode's start does.</summary>
-	public static string Restart(int maxFrames)
-	{
-		Engine.Reset();
-		GameDataManager.isGameDataPrepare = false;
-		Program.CreateLoadingScene();
-		return Program.RunLoading(maxFrames);
-	}
-
 	/// <summary>Runs frames for the given number of seconds of game time.</summary>
 	public static void Run(float seconds)
 	{

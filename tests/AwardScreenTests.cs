@@ -1,0 +1,144 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The screens' shared bars with their scene messages off: their canvases are made by hand here.
+public class HandMadeTopUi : TopUiManager { void OnEnable() { } }
+public class HandMadeGiftBox : GiftBoxUi { void OnEnable() { } void Update() { } void OnDisable() { } }
+
+public static class Ui
+{
+	/// <summary>Makes (or finds) the object at path under parent, adding the components to its last part.</summary>
+	public static GameObject Make(GameObject parent, string path, params Type[] components)
+	{
+		Transform at = parent.transform;
+		foreach (string part in path.Split('/'))
+		{
+			Transform next = at.Find(part);
+			if (next == null)
+			{
+				next = new GameObject(part).transform;
+				next.SetParent(at, false);
+			}
+			at = next;
+		}
+		foreach (Type type in components)
+		{
+			if (at.gameObject.GetComponent(type) == null) at.gameObject.AddComponent(type);
+		}
+		return at.gameObject;
+	}
+
+	public static T Screen<T>(string name, out HandMadeTopUi top, out BottomManager bottom) where T : Component
+	{
+		top = new GameObject("TopUi").AddComponent<HandMadeTopUi>();
+		top.btnGold = Make(top.gameObject, "btnGold", typeof(Image), typeof(Button)).GetComponent<Button>();
+		top.btndiam = Make(top.gameObject, "btndiam", typeof(Image), typeof(Button)).GetComponent<Button>();
+		top.btnStrength = Make(top.gameObject, "btnStrength", typeof(Image), typeof(Button)).GetComponent<Button>();
+		Make(top.gameObject, "btnGold/imgGold", typeof(Image));
+		Make(top.gameObject, "btndiam/imgDiamond", typeof(Image));
+		Make(top.gameObject, "btnStrength/imgStrength", typeof(Image));
+		GameObject bottomObj = new GameObject("Bottom");
+		bottomObj.SetActive(false);
+		foreach (string button in new[] { "btnPerson", "btnGiftBox", "btnMusicInSet", "btnSoundInSet" })
+		{
+			GameObject btn = Make(bottomObj, button, typeof(Image), typeof(Button));
+			Make(btn, "imgReceive/txtCount", typeof(Text));
+		}
+		bottom = bottomObj.AddComponent<BottomManager>();
+		bottom.btnMusicInSet = bottomObj.transform.Find("btnMusicInSet").GetComponent<Button>();
+		bottom.btnSoundInSet = bottomObj.transform.Find("btnSoundInSet").GetComponent<Button>();
+		bottomObj.SetActive(true);
+		return new GameObject(name).AddComponent<T>();
+	}
+}
+
+public class AwardScreenTests
+{
+	[Fact]
+	public void AnAchievementsStaminaAwardIsPaidAsStamina()
+	{
+		World.Load();
+		AchieveUi achieveUi = Ui.Screen<AchieveUi>("AchieveUi", out HandMadeTopUi top, out BottomManager bottom);
+		achieveUi.topUiManager = top;
+		achieveUi.bottomManager = bottom;
+		achieveUi.imgReceive = Ui.Make(achieveUi.gameObject, "imgReceive", typeof(Image)).GetComponent<Image>();
+		Ui.Make(achieveUi.imgReceive.gameObject, "txtCount", typeof(Text));
+		achieveUi.achieveContent = Ui.Make(achieveUi.gameObject, "content");
+		GameDataManager.classicPlayCount = 5;
+		AchievementDataManager.ResetDailyShowOrder();
+		int index = 0;
+		while (AchievementDataManager.GetTypeInOrder(index) != AchievementType.classicPlayCount) index++;
+		for (int i = 0; i <= index; i++)
+		{
+			GameObject show = Ui.Make(achieveUi.achieveContent, "item" + i + "/achieveItemShow", typeof(Image));
+			Ui.Make(show, "btmReceived", typeof(Image));
+			Ui.Make(show, "btnReceive", typeof(Image), typeof(Button));
+			Ui.Make(show, "imgComplete", typeof(Image));
+			Ui.Make(show, "award1/imgAward", typeof(Image));
+		}
+		int strength = GameDataManager.strenth, diamond = GameDataManager.diamond;
+
+		achieveUi.ClickBtnReceive(index);                                   // 2 stamina
+
+		Assert.Equal(strength + 2, GameDataManager.strenth);
+		Assert.Equal(diamond, GameDataManager.diamond);
+		Assert.Equal(AchieveStatus.received, AchievementDataManager.GetAchieveStatus(AchievementType.classicPlayCount));
+	}
+
+	[Fact]
+	public void AGiftBoxsStaminaAwardIsPaidAsStamina()
+	{
+		World.Load();
+		HandMadeGiftBox giftBox = Ui.Screen<HandMadeGiftBox>("GiftBoxUi", out HandMadeTopUi top, out BottomManager bottom);
+		giftBox.topUiManager = top;
+		giftBox.bottomManager = bottom;
+		giftBox.giftContent = Ui.Make(giftBox.gameObject, "content", typeof(VerticalLayoutGroup));
+		Ui.Make(giftBox.giftContent, "gift0/btmaward1/imgAward", typeof(Image));
+		Ui.Make(giftBox.giftContent, "gift0/btmaward2/imgAward", typeof(Image));
+		int gold = GameDataManager.gold, strength = GameDataManager.strenth, diamond = GameDataManager.diamond;
+
+		giftBox.ClickBtnReceiveGift(0, GiftType.winGame);                 // 300 gold and 2 stamina
+
+		Assert.Equal(gold + 300, GameDataManager.gold);
+		Assert.Equal(strength + 2, GameDataManager.strenth);
+		Assert.Equal(diamond, GameDataManager.diamond);
+	}
+
+	[Fact]
+	public void ADailyTasksVideoRewardIsPaidOnce()
+	{
+		World.Load();
+		new GameObject("Ads").AddComponent<Android_Unity_Ads>();
+		DailyUi dailyUi = Ui.Screen<DailyUi>("DailyUi", out HandMadeTopUi top, out BottomManager bottom);
+		dailyUi.topUiManager = top;
+		dailyUi.bottomManager = bottom;
+		dailyUi.imgReceive = Ui.Make(dailyUi.gameObject, "imgReceive", typeof(Image)).GetComponent<Image>();
+		Ui.Make(dailyUi.imgReceive.gameObject, "txtCount", typeof(Text));
+		dailyUi.comleteCond = Ui.Make(dailyUi.gameObject, "comleteCond", typeof(Image)).GetComponent<Image>();
+		Ui.Make(dailyUi.comleteCond.gameObject, "btnReceive", typeof(Image), typeof(Button));
+		for (int i = 0; i <= 6; i++) Ui.Make(dailyUi.comleteCond.gameObject, "comeplete" + i, typeof(Image));
+		dailyUi.dailyContent = Ui.Make(dailyUi.gameObject, "content");
+		GameObject show = Ui.Make(dailyUi.dailyContent, "item0/dailyItemShow", typeof(Image));
+		Ui.Make(show, "btmReceived", typeof(Image));
+		Ui.Make(show, "btnReceive", typeof(Image), typeof(Button));
+		Ui.Make(show, "imgComplete", typeof(Image));
+		Ui.Make(show, "award1/imgAward", typeof(Image));
+		DailyItem item = show.transform.parent.gameObject.AddComponent<DailyItem>();
+		item.dailyUi = dailyUi;
+		item.index = 0;
+		DailyData task = DailyDataManager.GetDailyDataShow(0);
+		DailyDataManager.AddCompPercetCount(task.task, task.passdata);
+		DailyDataManager.CheckCompleteTask(task.task);
+		int gold = GameDataManager.gold, diamond = GameDataManager.diamond, strength = GameDataManager.strenth;
+
+		item.click();
+
+		int paid = task.award[0];
+		Assert.Equal(gold + (task.awtype[0] == AwardType.gold ? paid : 0), GameDataManager.gold);
+		Assert.Equal(diamond + (task.awtype[0] == AwardType.diamond ? paid : 0), GameDataManager.diamond);
+		Assert.Equal(strength + (task.awtype[0] == AwardType.strength ? paid : 0), GameDataManager.strenth);
+		Assert.Equal(TaskStatus.received, DailyDataManager.GetShowTaskStatus(0));
+	}
+}
