@@ -142,3 +142,62 @@ public class AwardScreenTests
 		Assert.Equal(TaskStatus.received, DailyDataManager.GetShowTaskStatus(0));
 	}
 }
+
+// The mission select screen with its scene messages off.
+public class HandMadeMissionUi : MissionUIManager { void OnEnable() { } void OnDisable() { } void Update() { } }
+
+public class BillingAndVideoAnswerTests
+{
+	[Fact]
+	public void ABoughtGiftPackIsGivenThroughTheBillingAnswer()
+	{
+		World.Load();
+		RechargetGiftUi giftUi = Ui.Screen<RechargetGiftUi>("RechargetGiftUi", out HandMadeTopUi top, out BottomManager bottom);
+		top.btnRechargeGift = Ui.Make(top.gameObject, "btnRechargeGift", typeof(Image), typeof(Button)).GetComponent<Button>();
+		giftUi.topUiManager = top;
+		giftUi.giftContent = Ui.Make(giftUi.gameObject, "content", typeof(VerticalLayoutGroup));
+		giftUi.cvsUI = Ui.Make(giftUi.gameObject, "cvsUI", typeof(Canvas)).GetComponent<Canvas>();
+		Ui.Make(giftUi.gameObject, "imgDown", typeof(Image));
+		GameObject success = new GameObject("palBuyGiftSuccess", typeof(Image));
+		Ui.Make(success, "Text", typeof(Text));
+		success.SetActive(false);
+		Resources.prefabs[ResourceManager.pathUiPref + "palBuyGiftSuccess"] = success;
+		int gold = GameDataManager.gold, diamond = GameDataManager.diamond;
+
+		giftUi.BuyGiftRequest(0);                                          // the starter pack
+
+		Assert.Equal(gold + 2000, GameDataManager.gold);
+		Assert.Equal(diamond + 10, GameDataManager.diamond);
+		Assert.True(EquipDataManager.IsOwnedEquip(7));
+		Assert.True(GiftDataManager.IsRechargeGiftBuy(0));
+		giftUi.BuyGiftRequest(1);                                          // not held back by the first purchase
+		Assert.True(GiftDataManager.IsRechargeGiftBuy(1));
+		Assert.False(top.btnRechargeGift.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AWatchedSkipVideoSkipsTheMission()
+	{
+		World.Load();
+		MissionDataManager.GenerateBitchMission();
+		HandMadeMissionUi missionUi = new GameObject("MissionUiController").AddComponent<HandMadeMissionUi>();
+		missionUi.contentMissions = Ui.Make(missionUi.gameObject, "content", typeof(VerticalLayoutGroup));
+		for (int i = 0; i < 5; i++)
+		{
+			Ui.Make(missionUi.contentMissions, "mission" + i, typeof(Image), typeof(MissionItemManager));
+		}
+		missionUi.txtGold = Ui.Make(missionUi.gameObject, "txtGold", typeof(Text)).GetComponent<Text>();
+		missionUi.palPayForSkip = Ui.Make(missionUi.gameObject, "palPayForSkip", typeof(Image)).GetComponent<Image>();
+		missionUi.palMaskMission = Ui.Make(missionUi.gameObject, "palMaskMission", typeof(Image)).GetComponent<Image>();
+		missionUi.btnSkipAdv = Ui.Make(missionUi.gameObject, "btnSkipAdv", typeof(Image), typeof(Button)).GetComponent<Button>();
+		missionUi.curIndex = 0;
+		int skipped = MissionDataManager.GetCurMissionData(0).id;
+
+		GameSDKManager.s_instance.ShowVideo(SDKEventType.viewAdvForSkipMission, missionUi, GameSDKManager.s_instance.CanShowVideo());
+
+		Assert.Equal(1, MissionDataManager.skipMissionCount);
+		Assert.Equal(4, MissionDataManager.GetCurMissionsPool().Count);
+		Assert.NotEqual(skipped, MissionDataManager.GetCurMissionData(0).id);
+		Assert.Equal(1, MissionDataManager.GetCompleteCount());
+	}
+}

@@ -28,7 +28,9 @@ public static class World
 		GameDataManager.isReloadOver = true;
 		GameDataManager.isGameDataPrepare = false;
 		Program.CreateLoadingScene();
-		return Program.RunLoading();
+		string scene = Program.RunLoading();
+		UIBaseManager.UiInit();                                             // as the next screen's start does
+		return scene;
 	}
 
 	/// <summary>Runs frames for the given number of seconds of game time.</summary>
