@@ -201,3 +201,52 @@ public class BillingAndVideoAnswerTests
 		Assert.Equal(1, MissionDataManager.GetCompleteCount());
 	}
 }
+
+// A timed mission's controller and screen, their scene parts made by hand.
+public class HandMadeMission : MissionController
+{
+	void Awake() { }
+	protected override void ResetCurBridle() { }
+}
+public class HandMadeMissionScreen : MissionUiControl
+{
+	void Awake() { }
+	void Start() { }
+	void Update() { }
+	public override void BeginGame() { }
+}
+public class HandMadeExceting : ExcetingUi { void Start() { } void Update() { } }
+
+public class TimedMissionTests
+{
+	[Fact]
+	public void ATimedMissionRunsOutOfTime()
+	{
+		World.Load();
+		GameDataManager.gameMode = GameMode.mission;
+		MissionDataManager.GenerateBitchMission();
+		MissionDataManager.curIndex = 4;                                   // mission 5: ten seconds
+		HandMadeMissionScreen screen = new GameObject("MissionUiController").AddComponent<HandMadeMissionScreen>();
+		screen.isGameUiClick = true;                                        // no touch reaches the shooting steps
+		screen.txtArrowCount = Ui.Make(screen.gameObject, "txtArrowCount", typeof(Text)).GetComponent<Text>();
+		screen.imgCutdown = Ui.Make(screen.gameObject, "imgCutdown", typeof(Image)).GetComponent<Image>();
+		Ui.Make(screen.imgCutdown.gameObject, "txtCutdown", typeof(Text));
+		screen.imgTimeOutFade = Ui.Make(screen.gameObject, "imgTimeOutFade", typeof(Image)).GetComponent<Image>();
+		GameObject exceting = Ui.Make(screen.gameObject, "exceting");
+		exceting.SetActive(false);
+		screen.excetingUi = exceting.AddComponent<HandMadeExceting>();
+		HandMadeMission control = new GameObject("MissionController").AddComponent<HandMadeMission>();
+		control.missionUiManager = screen;
+		control.gameUiManager = screen;
+		screen.gameControl = control;
+
+		World.Run(5f);
+		Assert.True(control.isCutDown);
+		Assert.NotEqual(ShootStatus.finish, control.getShootStatus());
+		World.Run(6f);
+
+		Assert.Equal(ShootStatus.finish, control.getShootStatus());
+		Assert.False(control.isCutDown);
+		Assert.Equal("0", screen.imgCutdown.transform.Find("txtCutdown").GetComponent<Text>().text);
+	}
+}
