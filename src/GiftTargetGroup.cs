@@ -13,21 +13,10 @@ public class GiftTargetGroup : BridleManager {
 	private List<int> giftsFlag;        //每个位置上礼物的颜色，0 为空
 	public GiftTargetType curIndicateType = GiftTargetType.blue;
 
-	void Awake()
-	{
-		Init();
-	}
-
 	protected override void Init()
 	{
+		base.Init();
 		giftsFlag = new List<int>();
-		shooters = new ArrayList();
-		bridleFrame = transform.parent.gameObject;
-		GameSenceInitor senceInitor = GameObject.Find("SenceInit").GetComponent<GameSenceInitor>();
-		gameController = senceInitor.gameController;
-		gameControl = gameController.GetComponent<GameControl>();
-		isVibrating = false;
-		hitCount = 0;
 	}
 
 	void Start()
