@@ -45,7 +45,7 @@ public class CameraManager : MonoBehaviour {
 		}
 		startPos = shootCamera.transform.position;
 		startRotation = shootCamera.transform.rotation;
-		shootCamera.fieldOfView = viewField;
+		ResetViewField();
 		timeShooting = GameConfig.arrowFlyTime;
 		ResetRoundParam();
 	}
@@ -72,8 +72,7 @@ public class CameraManager : MonoBehaviour {
 		if (shooter != null && shooter.sight != null) {
 			shootCamera.transform.position = shooter.sight.transform.position + GameConfig.distBtwSghtAndCame;
 		}
-		shootCamera.transform.rotation = startRotation;
-		ResetViewField();
+		ResetAimOffset();
 		ResetRoundParam();
 	}
 
@@ -100,7 +99,7 @@ public class CameraManager : MonoBehaviour {
 	public void ResetAimOffset()
 	{
 		shootCamera.transform.rotation = startRotation;
-		shootCamera.fieldOfView = viewField;
+		ResetViewField();
 	}
 
 	public void ResetRoundParam()
