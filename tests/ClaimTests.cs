@@ -71,4 +71,16 @@ public class ClaimTests
 		ChestDataManager.ReceiveChest(9);                                  // no such chest: nothing paid
 		Assert.Equal(gold + 100, GameDataManager.gold);
 	}
+
+	[Fact]
+	public void ATasksAndAnAchievementsTextIsTheOneTheirRowsDescribe()
+	{
+		World.Load();
+		DailyData task = DailyDataManager.GetDailyDataWithType(TaskType.shootAtRing);
+		AchievementData achievement = AchievementDataManager.GetCurLevData(AchievementType.winTotalGold);
+
+		Assert.Equal("射中 9 环或以上 5 次", DescManager.ParseDescString(task.desc, task.passdata, task.conddata));   // as DailyUi shows it
+		Assert.Equal("累计赢取金币 1000", DescManager.ParseDescString(achievement.desc, achievement.passdata, achievement.conddata));
+		Assert.Equal("通过训练关解锁", EquipDataManager.GetUnlockPlayDesc(EquipUnlockCond.passTraining));
+	}
 }

@@ -13,7 +13,7 @@ public class LoadingTests
 		Assert.Equal(GameMode.course, GameDataManager.gameMode);
 		Assert.True(GameDataManager.isGameInit);
 		Assert.Equal(5, GameDataManager.totalTrainLevel);
-		Assert.Equal(12, EquipDataManager.GetEquipTotalCount());
+		Assert.Equal(26, EquipDataManager.GetEquipTotalCount());
 		Assert.Equal(1, EquipDataManager.GetCurEquipId(EquipType.bow));
 		Assert.Equal(7, SignInDataManager.GetSignDataCount());
 		Assert.Equal(6, DailyDataManager.GetDailyDataInuseCount());
