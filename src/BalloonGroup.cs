@@ -26,6 +26,7 @@ public class BalloonGroup : BridleManager
         SpecicalTargetData data = SpecicalTargetsData.GetSpecialData(TargetType.baloon, GameDataManager.GetGameLevData().specId);
         string targetName = "target/ballonrow"+ data.childArray;
         int groupCount = data.rowCount;
+        int balloonCount = 0;
 
         for (int i = 0; i < groupCount; ++i)
         {
@@ -43,6 +44,8 @@ public class BalloonGroup : BridleManager
                 item.transform.localPosition = Vector3.zero;
                 item.GetComponent<BalloonTargets>().Init(gameControl);
             }
+            balloonCount += itemGroup.childCount;
         }
+        SetPrize(balloonCount);
     }
 }

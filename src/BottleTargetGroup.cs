@@ -67,15 +67,6 @@ public class BottleTargetGroup : BridleManager {
 		SetPrize(giftCount);
     }
 
-    //发奖
-    void SetPrize(int giftCount)
-    {
-        if (GameDataManager.gameMode == GameMode.drawPrize)
-        {
-            gameControl.gameDrawPrize.Init(giftCount, gameControl);
-        }
-    }
-
     //换色
     void InitForChangeMode(SpecicalTargetData targetData)
     {

@@ -36,6 +36,15 @@ public class BridleManager : MonoBehaviour {
 		hitCount = 0;
 	}
 
+	//发奖
+	protected void SetPrize(int giftCount)
+	{
+		if (GameDataManager.gameMode == GameMode.drawPrize)
+		{
+			gameControl.gameDrawPrize.Init(giftCount, gameControl);
+		}
+	}
+
 	//训练、任务：第 index 个靶子的距离
 	public void InitBridleDist(int index)
 	{

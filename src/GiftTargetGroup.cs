@@ -35,6 +35,7 @@ public class GiftTargetGroup : BridleManager {
 			}
 			CreateAGift(i, type);
 		}
+		SetPrize(transform.childCount);
 	}
 
 	void CreateAGift(int pos, GiftTargetType type)

@@ -857,8 +857,6 @@ public class MenuUiManager : MonoBehaviour
     IEnumerator ReleasePlayPrize(float delay)
     {
         yield return new WaitForSeconds(delay);
-        GameDataManager.gameMode = GameMode.drawPrize;
-        PrizeDataManager.ResetPrizeGameData();
         isPlayGift = false;
     }
 

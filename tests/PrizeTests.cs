@@ -13,6 +13,9 @@ public class RecordingGameUi : GameUiManger
 	public override void ShowNoPrize() { shown.Add(null); }
 }
 
+// The main menu with its scene messages off.
+public class HandMadeMenu : MenuUiManager { void OnEnable() { } void OnDisable() { } void Update() { } }
+
 public class PrizeTests
 {
 	static GameDrawPrize CreateDraw(int gifts)
@@ -57,5 +60,21 @@ public class PrizeTests
 			}
 		}
 		Assert.Equal(3, strengthPrizes);
+	}
+
+	[Fact]
+	public void ARefusedPrizeDrawCountsNoDraw()
+	{
+		World.Load();
+		CDManager.SetPrizeCD();                                              // the free draw is used
+		GameDataManager.ChangeDiamond(GameConfig.payForGiftGameOnce - 1 - GameDataManager.diamond);
+		int draws = PrizeDataManager.drawPrizeCount;
+		GameMode mode = GameDataManager.gameMode;
+
+		new GameObject("MenuUiManager").AddComponent<HandMadeMenu>().ClickBtnPrize();
+		World.Run(2f);
+
+		Assert.Equal(draws, PrizeDataManager.drawPrizeCount);
+		Assert.Equal(mode, GameDataManager.gameMode);
 	}
 }

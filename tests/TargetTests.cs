@@ -26,12 +26,35 @@ public class RecordingControl : GameControl
 	}
 }
 
+// The prize game's controller and screen, their scene parts made by hand; the screen records the prizes shown.
+public class HandMadePrizeControl : PrizeDrawControl
+{
+	void Awake() { }
+	void Start() { }
+	void Update() { }
+}
+
+public class RecordingPrizeUi : PrizeUiManager
+{
+	public readonly List<PrizeInfo> shown = new List<PrizeInfo>();
+	void Awake() { }
+	void Start() { }
+	void Update() { }
+	public override void ShowPrize(PrizeInfo prizeInfo) { shown.Add(prizeInfo); }
+	public override void ShowNoPrize() { shown.Add(null); }
+}
+
 public class TargetTests
 {
 	static RecordingControl CreateScene()
 	{
+		return CreateScene<RecordingControl>();
+	}
+
+	static T CreateScene<T>() where T : GameControl
+	{
 		GameObject controllerObj = new GameObject("GameController");
-		RecordingControl control = controllerObj.AddComponent<RecordingControl>();
+		T control = controllerObj.AddComponent<T>();
 		GameSenceInitor senceInit = new GameObject("SenceInit").AddComponent<HandMadeSenceInit>();
 		senceInit.gameController = controllerObj;
 		senceInit.shooters = new List<GameObject> { new GameObject("shooter0") };
@@ -124,14 +147,17 @@ public class TargetTests
 	}
 
 	[Fact]
-	public void AHitGiftLeavesTheTableAndCountsForTheLevel()
+	public void AHitGiftLeavesTheTablePaysAPrizeAndCountsTheWin()
 	{
 		World.Load();
 		GameDataManager.gameMode = GameMode.drawPrize;
 		PrizeDataManager.drawPrizeCount = 2;
 		PrizeDataManager.ResetPrizeGameData();                       // the third draw: the gift table
 		Assert.Equal(TargetType.gift, GameDataManager.GetBridleType());
-		RecordingControl control = CreateScene();
+		HandMadePrizeControl control = CreateScene<HandMadePrizeControl>();
+		RecordingPrizeUi prizeUi = new GameObject("PrizeUiController").AddComponent<RecordingPrizeUi>();
+		control.prizeUiManager = prizeUi;
+		control.gameDrawPrize = new GameObject("GameDrawPrize").AddComponent<GameDrawPrize>();
 		foreach (string box in new[] { "blueGiftbox", "purpleGiftBox", "redGiftBox" })
 		{
 			GameObject prefab = new GameObject(box);
@@ -142,15 +168,26 @@ public class TargetTests
 		control.bridleManager = table;
 		Engine.Frame();
 		Assert.Equal(3, table.GetGiftCountOnTheTable());
+		Assert.Equal(3, control.gameDrawPrize.lefGiftCount);
 		RingsManager.curRing = 0;
 
 		GiftTarget purple = table.transform.GetChild(1).GetComponentInChildren<GiftTarget>();
 		purple.OnTriggerEnter(Arrow(0, Vector3.zero).GetComponent<Collider>());
-		purple.OnTriggerEnter(Arrow(0, Vector3.zero).GetComponent<Collider>());
+		purple.OnTriggerEnter(Arrow(0, Vector3.zero).GetComponent<Collider>());   // already off the table
 
 		Assert.Equal(2, table.GetGiftCountOnTheTable());
 		Assert.Equal(GiftTargetGroup.giftScore, RingsManager.curRing);
 		Assert.Equal(1, table.hitCount);
 		Assert.NotEqual(GiftTargetType.purple, table.ChangeGift());
+		Assert.Equal(AwardType.equip, prizeUi.shown[0].awardType);          // the first win: a special equipment
+		Assert.Equal(1, EquipDataManager.GetEquipData(prizeUi.shown[0].id).isSpec);
+		Assert.True(EquipDataManager.IsOwnedEquip(prizeUi.shown[0].id));
+		Assert.Equal(1, PrizeDataManager.winPrizeCount);
+
+		table.transform.GetChild(0).GetComponentInChildren<GiftTarget>().OnTriggerEnter(Arrow(0, Vector3.zero).GetComponent<Collider>());
+
+		Assert.Equal(2, control.gameDrawPrize.winCount);                    // one gift left: a forced, not a first, win
+		Assert.Equal(2, PrizeDataManager.winPrizeCount);
+		Assert.Equal(2, PrizeDataManager.GetPrizeCount());
 	}
 }
