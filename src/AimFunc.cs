@@ -4,6 +4,7 @@ public class AimFunc : GameStateFunction {
 
     public override void Execute(GameControl gamecontrol) 
 	{
+		gamecontrol.cameraManager.AimViewField(gamecontrol.isBoomin);
 		gamecontrol.aimBeforeShoot();
 
 	}

@@ -96,6 +96,12 @@ public class CameraManager : MonoBehaviour {
 		shootCamera.fieldOfView = viewField;
 	}
 
+	//瞄准时相机拉近，开着放大道具时拉到最近
+	public void AimViewField(bool isBoomin)
+	{
+		shootCamera.fieldOfView = isBoomin ? maxAimView : aimView;
+	}
+
 	public void ResetAimOffset()
 	{
 		shootCamera.transform.rotation = startRotation;
@@ -155,19 +161,26 @@ public class CameraManager : MonoBehaviour {
 		shootCamera.transform.position = Vector3.MoveTowards(shootCamera.transform.position, target, cameraToBridleSpeed * Time.deltaTime);
 	}
 
-	//显示轮到谁：展示 timeTurnToPlayer 秒后，本回合的射手开始，瞄准计时重新开始
+	//显示轮到谁：经典模式开始时弹出轮到谁的提示；展示 timeTurnToPlayer 秒后，本回合的射手开始，瞄准计时重新开始
 	public void ShowPlayerTurn()
 	{
+		GameControl control = gameControl;
+		ClassicControl classic = control as ClassicControl;
+		if (turnShowTime == 0 && classic != null) {
+			classic.classicUiManager.ShowPlayerTurn();
+		}
 		turnShowTime += Time.deltaTime;
 		if (turnShowTime < timeTurnToPlayer) {
 			return;
 		}
 		turnShowTime = 0;
-		GameControl control = gameControl;
 		control.aimTime = 0;
 		control.isTimeCritical = false;
-		if (control is ClassicControl) {
-			((ClassicControl)control).isTurnPrepare = false;
+		if (classic != null) {
+			classic.isTurnPrepare = false;
+			if (control.shooterManager.isSelf) {
+				classic.classicUiManager.StartReflushAimTime();
+			}
 		}
 		control.setShootStatus(control.shooterManager.isSelf ? ShootStatus.idle : ShootStatus.otherIdle);
 	}
