@@ -3,6 +3,8 @@ using System.Collections;
 
 public class AIManager : MonoBehaviour 
 {	
+	private int playerRoundIndex;	//玩家结束时的回合，AI 借用回合序号模拟余下的回合，结束后还给玩家
+
 	// Use this for initialization
 	void Start () 
 	{
@@ -30,6 +32,7 @@ public class AIManager : MonoBehaviour
 
 	public void ContinueAiPlay()
 	{
+		playerRoundIndex = ChallengeDataManager.curIndex;
 		StartCoroutine(ContinueAiRoundWhenGameOver());		
 	}
 	IEnumerator ContinueAiRoundWhenGameOver()
@@ -42,7 +45,10 @@ public class AIManager : MonoBehaviour
 	public void AiPlayGame()
 	{
 		if(AIChallegeDataManager.isGameOver)
+		{
+			ChallengeDataManager.curIndex = playerRoundIndex;
 			return;
+		}
 		if(AIChallegeDataManager.isRoundCompelete)//某一轮完成
 		{						
 			ChallengeDataManager.curIndex++;

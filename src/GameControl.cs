@@ -729,6 +729,11 @@ public class GameControl : MonoBehaviour
 	public virtual void FinishGame()
 	{
 		EquipDataManager.CheckIsTryOnce();
+		if(GameDataManager.gameMode == GameMode.challenge)
+		{
+			ChallengeModeFinish();
+			return;
+		}
 		PassTargetModeFinish();
 		if(status == ShootStatus.Sucess)
 		{
@@ -762,7 +767,8 @@ public class GameControl : MonoBehaviour
 		ChallengeDataManager.curRings = RingsManager.totalScore;
 		if(ChallengeDataManager.surplusArrowCount <= 0 || ChallengeDataManager.curIndex >= ChallengeDataManager.GetRoundDataCount() - 1)
 		{
-			int rank = ChallengeDataManager.BalanceReward();
+			int reward = ChallengeDataManager.BalanceReward();
+			GameDataManager.ChangeGold(reward);
 			ChallengeDataManager.CheckBreakRecord();
 			if(GameConfig.isUseSDK)
 			{
@@ -1057,6 +1063,10 @@ public class GameControl : MonoBehaviour
 	}
 	public virtual void JudegeFinishOrGoNextRound()
 	{
+		if(GameDataManager.gameMode == GameMode.challenge)
+		{
+			aiManager.BeginAiPlayRound();
+		}
 		if(arrowCountManager.arrowCount <= 0)
 		{
 			status = ShootStatus.finish;
@@ -1074,7 +1084,7 @@ public class GameControl : MonoBehaviour
 		else
 		{
 
-			if(GameLevTargetManager.CheckFinishTrainAllTarget(RingsManager.totalScore))
+			if(GameDataManager.gameMode == GameMode.train && GameLevTargetManager.CheckFinishTrainAllTarget(RingsManager.totalScore))
 			{
 				status = ShootStatus.finish;
 				return;
@@ -1567,6 +1577,7 @@ public class GameControl : MonoBehaviour
 	}
 	public virtual void WaitForOver()
 	{
+		WaitAiGameOver();
 	}
 	public virtual bool IsLastArrowHitTarget()
 	{

@@ -27,6 +27,7 @@ public class GameStateMachine : MonoBehaviour {
 		stateFunctions.Add (ShootStatus.Fail, new GameFailedFunc ());
 		stateFunctions.Add (ShootStatus.gameOver, new GameOverFunc ());
 		stateFunctions.Add (ShootStatus.pause, new PauseGameFunc ());
+		stateFunctions.Add (ShootStatus.waitAiGame, new WaitForOver ());
 	}
 	protected virtual GameControl GetGameControl () {
 		return gameControl;

@@ -119,7 +119,9 @@ public class GameUiManger : GameUiBaseManager
         cvsGame = GameObject.Find("cvsGame");
 
         palPause = cvsPause.transform.Find("palPause").gameObject;
-
+        palFinish = cvsPause.transform.Find("palFinish").gameObject;
+        palWaitingForAi = cvsPause.transform.Find("palWaitingForAi").gameObject;
+        palCurRank = cvsPause.transform.Find("palCurRank").gameObject;
     }
 
     void Start()
@@ -810,7 +812,10 @@ public class GameUiManger : GameUiBaseManager
 
     protected virtual void reflushFinishBoder()
     {
-
+        if (GameMode.challenge == GameDataManager.gameMode)
+        {
+            RefreshChallengeFinishBoder();
+        }
     }
 
     protected void ReflushPauseBoderForPassTarget()
