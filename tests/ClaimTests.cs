@@ -76,7 +76,7 @@ public class ClaimTests
 	public void ATasksAndAnAchievementsTextIsTheOneTheirRowsDescribe()
 	{
 		World.Load();
-		DailyData task = DailyDataManager.GetDailyDataWithType(TaskType.shootAtRing);
+		DailyData task = DailyDataManager.GetDailyData(4);                      // hit the 9 ring or better
 		AchievementData achievement = AchievementDataManager.GetCurLevData(AchievementType.winTotalGold);
 
 		Assert.Equal("射中 9 环或以上 5 次", DescManager.ParseDescString(task.desc, task.passdata, task.conddata));   // as DailyUi shows it
