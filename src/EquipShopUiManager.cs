@@ -3,6 +3,8 @@
  * equipment of one type (bow, arrow, gear, sight) in EquipDataManager's show order, selects one, buys
  * it with its currency when there is enough, equips an owned one, starts the trial of the
  * recommended one after a video, and opens the free-unlock way of one that has an unlock condition.
+ * Without enough of the currency, a buy opens that currency's shop (through the top bar), which calls
+ * IapCallback after a purchase.
  * Its layout is found by name: palEquips (the list), txtName, txtPrice, txtGold, txtDiamond, btnBuy,
  * btnEquip, btnTry, btnFree and palSpec.
  */
@@ -17,8 +19,10 @@ public class EquipShopUiManager : MonoBehaviour {
 	public GameObject equipItem;            //列表项模板（带 EquipItem）
 	public ShopGuidSubscriber shopGuidSubscriber;
 	public TresholdGuidSubscriber tresholdGuidSubscriber;
+	public TopUiManager topUiManager;
 
-	void Start()
+	//界面用 SetActive 切换，每次进入都刷新
+	void OnEnable()
 	{
 		ShowEquipType(curType);
 		if (shopGuidSubscriber != null) {
@@ -90,14 +94,22 @@ public class EquipShopUiManager : MonoBehaviour {
 		transform.Find("btnBuy").gameObject.SetActive(!isOwned && !EquipDataManager.IsEquipFree(equipData.id));
 		transform.Find("btnFree").gameObject.SetActive(EquipDataManager.IsEquipFree(equipData.id));
 		transform.Find("btnTry").gameObject.SetActive(!isOwned && EquipDataManager.IsRecommendedEquip(curType, equipData.id)
-			&& CDManager.IsNeedPushTryEquip(curType));
+			&& CDManager.IsNeedShowRecommendEquip(curType));
 	}
 
 	public void ClickBtnBuy()
 	{
-		if (BuyEquip(GetSelectEquip().id)) {
+		EquipData equipData = GetSelectEquip();
+		if (BuyEquip(equipData.id)) {
 			MusicManager.PlaySoundWithEvent(SoundEvent.sale, -1);
 			ShowEquipType(curType);
+		} else if (EquipDataManager.IsEquipCanBuy(equipData.id)) {
+			//钱不够：打开该货币的商店，买完后回调 IapCallback
+			if (equipData.currency == CurrencyType.gold) {
+				topUiManager.ClickCoinShop(this);
+			} else {
+				topUiManager.ClickDiamondShop(this);
+			}
 		}
 	}
 

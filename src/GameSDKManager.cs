@@ -1462,14 +1462,14 @@ public class GameSDKManager : MonoBehaviour
 		List<FacebookUserInfo> tmpList = new List<FacebookUserInfo>();
 		
 		JSONNode rep = JSONNode.Parse(str);
-		JSONArray scs = rep[0]["data"].AsArray;
+		JSONArray scs = rep["data"].AsArray;
 		
 		for(int i=0;i<scs.Count;i++)
 		{
 			FacebookUserInfo one = new FacebookUserInfo();
-			one.id = rep[0]["data"][i]["user"]["id"];
-			one.name = rep[0]["data"][i]["user"]["name"];
-			one.score = rep[0]["data"][i]["score"].AsInt;
+			one.id = rep["data"][i]["user"]["id"];
+			one.name = rep["data"][i]["user"]["name"];
+			one.score = rep["data"][i]["score"].AsInt;
 			tmpList.Add(one);
 		}
 		

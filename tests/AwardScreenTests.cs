@@ -30,7 +30,7 @@ public static class Ui
 		return at.gameObject;
 	}
 
-	public static T Screen<T>(string name, out HandMadeTopUi top, out BottomManager bottom) where T : Component
+	public static T Screen<T>(string name, out HandMadeTopUi top, out BottomManager bottom, bool active = true) where T : Component
 	{
 		top = new GameObject("TopUi").AddComponent<HandMadeTopUi>();
 		top.btnGold = Make(top.gameObject, "btnGold", typeof(Image), typeof(Button)).GetComponent<Button>();
@@ -39,6 +39,7 @@ public static class Ui
 		Make(top.gameObject, "btnGold/imgGold", typeof(Image));
 		Make(top.gameObject, "btndiam/imgDiamond", typeof(Image));
 		Make(top.gameObject, "btnStrength/imgStrength", typeof(Image));
+		foreach (string text in new[] { "btnGold/txtGold", "btndiam/txtDiamond", "btnStrength/txtStrength" }) Make(top.gameObject, text, typeof(Text));
 		GameObject bottomObj = new GameObject("Bottom");
 		bottomObj.SetActive(false);
 		foreach (string button in new[] { "btnPerson", "btnGiftBox", "btnMusicInSet", "btnSoundInSet" })
@@ -50,7 +51,9 @@ public static class Ui
 		bottom.btnMusicInSet = bottomObj.transform.Find("btnMusicInSet").GetComponent<Button>();
 		bottom.btnSoundInSet = bottomObj.transform.Find("btnSoundInSet").GetComponent<Button>();
 		bottomObj.SetActive(true);
-		return new GameObject(name).AddComponent<T>();
+		GameObject screen = new GameObject(name);
+		screen.SetActive(active);
+		return screen.AddComponent<T>();
 	}
 }
 
@@ -88,22 +91,41 @@ public class AwardScreenTests
 	}
 
 	[Fact]
-	public void AGiftBoxsStaminaAwardIsPaidAsStamina()
+	public void TheGiftBoxPaysEachRowOnceWithItsOwnAward()
 	{
 		World.Load();
-		HandMadeGiftBox giftBox = Ui.Screen<HandMadeGiftBox>("GiftBoxUi", out HandMadeTopUi top, out BottomManager bottom);
+		GameDataManager.lev = 3;                                            // two level gifts pending: levels 2 and 3
+		GameDataManager.classicWinCount = 1;                                // one win gift
+		GameObject row = new GameObject("giftItem", typeof(Image), typeof(GiftBoxItem));
+		row.SetActive(false);
+		Ui.Make(row, "txtDesc", typeof(Text));
+		foreach (string award in new[] { "btmaward1", "btmaward2" })
+		{
+			Ui.Make(row, award + "/imgAward", typeof(Image));
+			Ui.Make(row, award + "/txtData", typeof(Text));
+		}
+		Resources.prefabs[ResourceManager.pathUiPref + "giftItem"] = row;
+		GiftBoxUi giftBox = Ui.Screen<GiftBoxUi>("GiftBoxUi", out HandMadeTopUi top, out BottomManager bottom, false);
 		giftBox.topUiManager = top;
 		giftBox.bottomManager = bottom;
 		giftBox.giftContent = Ui.Make(giftBox.gameObject, "content", typeof(VerticalLayoutGroup));
-		Ui.Make(giftBox.giftContent, "gift0/btmaward1/imgAward", typeof(Image));
-		Ui.Make(giftBox.giftContent, "gift0/btmaward2/imgAward", typeof(Image));
-		int gold = GameDataManager.gold, strength = GameDataManager.strenth, diamond = GameDataManager.diamond;
+		giftBox.canvas = Ui.Make(giftBox.gameObject, "cvsGiftBox", typeof(Canvas)).GetComponent<Canvas>();
+		Ui.Make(giftBox.canvas.gameObject, "txtNogift", typeof(Text));
+		giftBox.gameObject.SetActive(true);
+		Assert.Equal("达到等级 2", giftBox.giftContent.transform.GetChild(0).Find("txtDesc").GetComponent<Text>().text);
+		int gold = GameDataManager.gold, diamond = GameDataManager.diamond, strength = GameDataManager.strenth;
 
-		giftBox.ClickBtnReceiveGift(0, GiftType.winGame);                 // 300 gold and 2 stamina
+		for (int click = 0; click < 3; click++)                             // the first row twice, then the one left
+		{
+			giftBox.giftContent.transform.GetChild(0).GetComponent<GiftBoxItem>().ClickBtnReceive();
+			World.Run(1.5f);
+		}
 
-		Assert.Equal(gold + 300, GameDataManager.gold);
-		Assert.Equal(strength + 2, GameDataManager.strenth);
-		Assert.Equal(diamond, GameDataManager.diamond);
+		Assert.Equal(gold + 500 * 2 + 300, GameDataManager.gold);          // two level gifts, one win gift
+		Assert.Equal(diamond + 2 * 2, GameDataManager.diamond);
+		Assert.Equal(strength + 2, GameDataManager.strenth);                // the win gift's stamina
+		Assert.Equal(0, GiftDataManager.GetReceiveGiftCount());
+		Assert.Equal(0, giftBox.giftContent.transform.childCount);
 	}
 
 	[Fact]
@@ -173,6 +195,28 @@ public class BillingAndVideoAnswerTests
 		giftUi.BuyGiftRequest(1);                                          // not held back by the first purchase
 		Assert.True(GiftDataManager.IsRechargeGiftBuy(1));
 		Assert.False(top.btnRechargeGift.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AFacebookLoginReadsThePlayersScore()
+	{
+		World.Load();
+		HandMadeTopUi top = new GameObject("TopUi").AddComponent<HandMadeTopUi>();
+		top.imgHead = Ui.Make(top.gameObject, "imgHead", typeof(Image)).GetComponent<Image>();
+		Ui.Make(top.gameObject, "imgHead/imgContry", typeof(Image));
+		top.imgFBbtm = Ui.Make(top.gameObject, "imgFBbtm", typeof(Image)).GetComponent<Image>();
+		GameConfig.isUseSDK = false;                                        // the game's own offline answers (SDKTestCaseManager)
+		try
+		{
+			GameSDKManager.s_instance.BeginLoginWithUsrInfoProc(top);
+		}
+		finally
+		{
+			GameConfig.isUseSDK = true;
+		}
+
+		Assert.True(GameSDKManager.s_instance.GetFacebookLoginStatus());
+		Assert.Equal(100, GameSDKManager.s_instance.selfInfo.score);
 	}
 
 	[Fact]

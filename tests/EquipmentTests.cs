@@ -145,4 +145,51 @@ public class EquipmentTests
 		Assert.Equal(recommended.id, EquipDataManager.GetCurEquipId(EquipType.bow));
 		Assert.Equal(0, GameDataManager.diamond);
 	}
+
+	[Fact]
+	public void ASecondVisitShowsTheCurrentGoldAndAPendingGuideEvent()
+	{
+		World.Load();
+		EquipShopUiManager shop = CreateShop();                             // the first visit
+		shop.shopGuidSubscriber = shop.gameObject.AddComponent<ShopGuidSubscriber>();
+		shop.gameObject.SetActive(false);                                   // UiCvsManager.GotoUi switches screens
+		SetGold(4321);
+		GameEventManager.NoticeTriggerEvent(GameEventType.ShopGuid, 8);    // as FreeWayForEquip does
+
+		shop.gameObject.SetActive(true);
+
+		Assert.Equal("4321", shop.transform.Find("txtGold").GetComponent<Text>().text);
+		Assert.Equal(8, shop.GetSelectEquip().id);
+		Assert.False(GameEventManager.IsEventExist(GameEventType.ShopGuid));
+	}
+
+	[Fact]
+	public void ABuyWithoutEnoughGoldOpensTheCoinShopAndThePurchaseRefreshesTheShop()
+	{
+		World.Load();
+		SetGold(100);
+		HandMadeTopUi top = new GameObject("TopUi", typeof(Image)).AddComponent<HandMadeTopUi>();
+		top.palMask = new GameObject("palMask");
+		new GameObject("palCoins", typeof(Image));
+		EquipShopUiManager shop = CreateShop();
+		shop.topUiManager = top;
+		Select(shop, EquipType.bow, 2);                                      // 500 gold
+
+		shop.ClickBtnBuy();
+
+		Assert.False(EquipDataManager.IsOwnedEquip(2));
+		Assert.Equal("palCoins", UIBaseManager.GetCurBorderInfo().name);
+		Assert.Same(shop, top.whoIsDoingIap);
+		CoinsShopUi coinShop = new GameObject("CoinsShopUi").AddComponent<CoinsShopUi>();
+		coinShop.palTopUi = top.GetComponent<Image>();
+		coinShop.cvsCoinsShop = new GameObject("cvsCoinsShop");
+		coinShop.imgAwardModel = new GameObject("imgAward", typeof(Image));
+
+		coinShop.BuyCallback(true);                                         // the store's answer: paid
+
+		int gold = 100 + RechargeDataManager.GetGoldData(0).coins;
+		Assert.Equal(gold, GameDataManager.gold);
+		Assert.Equal(gold.ToString(), shop.transform.Find("txtGold").GetComponent<Text>().text);
+		Assert.Null(top.whoIsDoingIap);
+	}
 }
