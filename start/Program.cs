@@ -1,7 +1,8 @@
-// The start program: does the engine's part for the Loading scene and no more. It creates the
-// scene's loading object (SceneLoading, the LoadingManager that runs every frame) with the objects
-// its inspector fields name, runs frames until the loading
-// has finished and the next scene is active, and prints that scene's name.
+// The start program: does the engine's part for the first two scenes and no more. It creates the
+// splash scene's GameSplush with its image and runs frames until the splash has loaded the Loading
+// scene; then it creates that scene's loading object (SceneLoading, the LoadingManager that runs every
+// frame) with the objects its inspector fields name, runs frames until the loading has finished and
+// the next scene is active, and prints that scene's name.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,6 +10,31 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
+	public static GameSplush CreateSplashScene()
+	{
+		GameObject canvas = new GameObject("Canvas");
+		canvas.AddComponent<Canvas>();
+		GameSplush splash = new GameObject("GameSplush").AddComponent<GameSplush>();
+		splash.Splush = new GameObject("Splush", typeof(Image)).GetComponent<Image>();
+		splash.Splush.transform.SetParent(canvas.transform, false);
+		return splash;
+	}
+
+	/// <summary>Runs frames until the splash has made another scene active; returns its name.</summary>
+	public static string RunSplash(int maxFrames = 600)
+	{
+		int scenes = SceneManager.history.Count;
+		for (int frame = 0; frame < maxFrames; frame++)
+		{
+			Engine.Frame();
+			if (SceneManager.history.Count > scenes)
+			{
+				return SceneManager.GetActiveScene().name;
+			}
+		}
+		throw new TimeoutException("the splash did not finish in " + maxFrames + " frames");
+	}
+
 	public static LoadingManager CreateLoadingScene()
 	{
 		GameObject canvas = new GameObject("cvsLoading");
@@ -44,10 +70,11 @@ public static class Program
 	/// <summary>Runs frames until the game data is loaded and a scene has been made active; returns its name.</summary>
 	public static string RunLoading(int maxFrames = 3600)
 	{
+		int scenes = SceneManager.history.Count;
 		for (int frame = 0; frame < maxFrames; frame++)
 		{
 			Engine.Frame();
-			if (GameDataManager.isGameInit && SceneManager.history.Count > 0)
+			if (GameDataManager.isGameInit && SceneManager.history.Count > scenes)
 			{
 				return SceneManager.GetActiveScene().name;
 			}
@@ -57,6 +84,8 @@ public static class Program
 
 	public static int Main()
 	{
+		CreateSplashScene();
+		RunSplash();
 		CreateLoadingScene();
 		string scene = RunLoading();
 		PlayerPrefs.Save();

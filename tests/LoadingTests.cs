@@ -5,6 +5,19 @@ using Xunit;
 public class LoadingTests
 {
 	[Fact]
+	public void TheSplashShowsItsImageThenLoadsTheLoadingScene()
+	{
+		World.Load();
+		Engine.Reset();
+		GameSplush splash = Program.CreateSplashScene();
+
+		Assert.Equal("Loading", Program.RunSplash());
+
+		Assert.True(Time.time >= 2.2f);                                     // not before the splash has been shown
+		Assert.True(splash == null);                                        // the splash scene's objects are gone
+	}
+
+	[Fact]
 	public void FirstStartLoadsEveryDataManagerAndOpensTheCourse()
 	{
 		string scene = World.Load();
