@@ -23,16 +23,7 @@ public static class Program
 	/// <summary>Runs frames until the splash has made another scene active; returns its name.</summary>
 	public static string RunSplash(int maxFrames = 600)
 	{
-		int scenes = SceneManager.history.Count;
-		for (int frame = 0; frame < maxFrames; frame++)
-		{
-			Engine.Frame();
-			if (SceneManager.history.Count > scenes)
-			{
-				return SceneManager.GetActiveScene().name;
-			}
-		}
-		throw new TimeoutException("the splash did not finish in " + maxFrames + " frames");
+		return RunToNextScene("splash", maxFrames, () => true);
 	}
 
 	public static LoadingManager CreateLoadingScene()
@@ -70,16 +61,21 @@ public static class Program
 	/// <summary>Runs frames until the game data is loaded and a scene has been made active; returns its name.</summary>
 	public static string RunLoading(int maxFrames = 3600)
 	{
+		return RunToNextScene("loading", maxFrames, () => GameDataManager.isGameInit);
+	}
+
+	static string RunToNextScene(string what, int maxFrames, Func<bool> isDone)
+	{
 		int scenes = SceneManager.history.Count;
 		for (int frame = 0; frame < maxFrames; frame++)
 		{
 			Engine.Frame();
-			if (GameDataManager.isGameInit && SceneManager.history.Count > scenes)
+			if (isDone() && SceneManager.history.Count > scenes)
 			{
 				return SceneManager.GetActiveScene().name;
 			}
 		}
-		throw new TimeoutException("the loading did not finish in " + maxFrames + " frames");
+		throw new TimeoutException("the " + what + " did not finish in " + maxFrames + " frames");
 	}
 
 	public static int Main()

@@ -2,17 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The game screen's prize display, recording what it is shown.
-public class RecordingGameUi : GameUiManger
-{
-	public readonly List<PrizeInfo> shown = new List<PrizeInfo>();
-	void Awake() { }
-	void Start() { }
-	void Update() { }
-	public override void ShowPrize(PrizeInfo prizeInfo) { shown.Add(prizeInfo); }
-	public override void ShowNoPrize() { shown.Add(null); }
-}
-
 // The main menu with its scene messages off.
 public class HandMadeMenu : MenuUiManager { void OnEnable() { } void OnDisable() { } void Update() { } }
 
@@ -21,7 +10,7 @@ public class PrizeTests
 	static GameDrawPrize CreateDraw(int gifts)
 	{
 		GameControl control = new GameObject("PrizeController").AddComponent<RecordingControl>();
-		control.gameUiManager = new GameObject("PrizeUiController").AddComponent<RecordingGameUi>();
+		control.gameUiManager = new GameObject("PrizeUiController").AddComponent<RecordingPrizeUi>();
 		GameDrawPrize draw = new GameObject("GameDrawPrize").AddComponent<GameDrawPrize>();
 		draw.Init(gifts, control);
 		return draw;

@@ -26,7 +26,8 @@ public class RecordingControl : GameControl
 	}
 }
 
-// The prize game's controller and screen, their scene parts made by hand; the screen records the prizes shown.
+// The prize game's controller and screen, their scene parts made by hand; the screen records the prizes shown
+// (PrizeTests uses it as the game screen of its draws).
 public class HandMadePrizeControl : PrizeDrawControl
 {
 	void Awake() { }
