@@ -277,6 +277,7 @@ public class ChallengeRankingManager : MonoBehaviour
         {
             isPrepareGame = true;
             ChallengeDataManager.ResetChallengeData();
+            GameLevTargetManager.ResetTargetData();
             AIChallegeDataManager.InitAiData();
             AIChallegeDataManager.GeneralAiPlayerByLev(ChallengeDataManager.GetChallengeBestRings());
             // Invoke finds the method by this string, so renaming ReflushTicekt silently stops the

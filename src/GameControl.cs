@@ -328,6 +328,10 @@ public class GameControl : MonoBehaviour
 		PauseGameObj.SetActive(true);
 		isEnterBridle = false;
 		GetGameUi().ShowPropPal();
+		if(GameDataManager.gameMode == GameMode.challenge)
+		{
+			gameUiManager.StartCoroutine("RefreshRankDetal");
+		}
 		{
 			if(isStopTarget)
 			{
@@ -788,6 +792,11 @@ public class GameControl : MonoBehaviour
 	//显示通关物体界面
 	protected void ShowFinishUI(bool isFinish = true)
 	{
+		if(!isFinish)
+		{
+			gameUiManager.FinishChallengeNextRound();
+			return;
+		}
 		GetGameUi().FinishPassTargetGame();
 		
 	}
@@ -1063,11 +1072,14 @@ public class GameControl : MonoBehaviour
 	}
 	public virtual void JudegeFinishOrGoNextRound()
 	{
+		bool isRoundOver = false;
 		if(GameDataManager.gameMode == GameMode.challenge)
 		{
 			aiManager.BeginAiPlayRound();
+			ChallengeDataManager.totalArrowCounts ++;
+			isRoundOver = arrowCountManager.curRoundArrowCount ++ >= GameDataManager.GetGameLevData().arrowCount;
 		}
-		if(arrowCountManager.arrowCount <= 0)
+		if(arrowCountManager.arrowCount <= 0 || isRoundOver)
 		{
 			status = ShootStatus.finish;
 			if((GameDataManager.GetUnlockTrainLev() == GameDataManager.curTrainLevel)
@@ -1461,6 +1473,12 @@ public class GameControl : MonoBehaviour
 			gameUiManager.AddExtralPoint(extScore);
 		}
 		CheckEquipChrct(realScore);
+		if(GameDataManager.gameMode == GameMode.challenge && realScore >= 9)
+		{
+			int addCount = (realScore == 11) ? GameConfig.addArrowWhenPerf : GameConfig.addArrowWhenGood;
+			arrowCountManager.arrowCount += addCount;
+			gameUiManager.AddExtralArrowAndRefresh(addCount);
+		}
 		if(score > 0)
 		{
 			GameLevTargetManager.CheckChangeTargetRecWithRing(allScore);

@@ -150,6 +150,10 @@ public class GameUiManger : GameUiBaseManager
         isBeginRefreshTotalRank = false;
         isShowNative = false;
         ShowGuid();
+        if (GameMode.challenge == GameDataManager.gameMode)
+        {
+            InitPalCurRank();
+        }
     }
 
 
@@ -275,7 +279,10 @@ public class GameUiManger : GameUiBaseManager
 
     protected override void LoadGameBorder()
     {
-        LoadTrainGameData();
+        if (GameDataManager.GetGameLevData().gameTargetList.Count > 0)
+        {
+            LoadTrainGameData();
+        }
     }
 
 
@@ -635,6 +642,12 @@ public class GameUiManger : GameUiBaseManager
         palNextRound.gameObject.SetActive(true);
         Text txtPrompt = palNextRound.transform.Find("txtPrompt").GetComponent<Text>();
         txtPrompt.text = "转到回合 " + (ChallengeDataManager.curIndex + 1).ToString();
+        RefreshChallengeRoundBoder();
+    }
+
+    public void ClickBtnNextRound()
+    {
+        SceneOperator.GotoScene("Loading");
     }
 
 
