@@ -59,6 +59,7 @@ public class ArrowObj : MonoBehaviour
 	{
         Vector3 tarPos = new Vector3(0, 0, 1);
         targetRotation = Quaternion.LookRotation(tarPos);
+        startRotation = transform.rotation;
 		initShakeAngles = eulerArrowShoot;
 		isShake = true;
 		lastShakeTime = 0.0f;
