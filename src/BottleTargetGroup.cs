@@ -212,7 +212,8 @@ public class BottleTargetGroup : BridleManager {
     {
 		yield return new WaitForSeconds(delay);
 		Transform bottleRow = transform.GetChild(0);
-		GameObject bottle = bottleRow.GetChild(pos).GetChild(0).gameObject;
+		Transform container = bottleRow.GetChild(pos);
+		GameObject bottle = container.GetChild(container.childCount - 1).gameObject;
 		float lastShowTime = 0;
 		float showTime = 0.2f;
 		bool isShowOver = false;
