@@ -370,9 +370,10 @@ public class CDManager{
 			}
 			else
 			{
-				// Not enough for a point: the stored start time is kept, and the carried value
-				// becomes the elapsed time.
-				strengthRestoreLastTime = surplusTime;
+				// Not enough for a point: the elapsed time is added to the carried value, and the
+				// start moves to now.
+				strengthRestoreLastTime += surplusTime;
+				strengthRestoreStartTime = nowTime.ToString();
 			}
 
 			PlayerPrefs.SetString("StrenthRstStrtTm",strengthRestoreStartTime);
@@ -390,9 +391,8 @@ public class CDManager{
 	{
 		DateTime nowTime = DateTime.Now;
 		TimeSpan span = nowTime - Convert.ToDateTime(strengthRestoreStartTime);
-		// This measures only from the start time and ignores strengthRestoreLastTime, so carried
-		// seconds count only after GetLocalStrenthRestore has moved the start.
-		return GameConfig.strengthRestroreTime - (float)span.TotalSeconds;
+		// This counts both the time since the start and the carried strengthRestoreLastTime.
+		return GameConfig.strengthRestroreTime - strengthRestoreLastTime - (float)span.TotalSeconds;
 		
 	}
 	//检查是否需要体力恢复
@@ -440,11 +440,11 @@ public class CDManager{
 			if(GameDataManager.strenth < GameConfig.maxStrenthRestroeThreshold)
 			{
 				DateTime nowTime = DateTime.Now;
-				strengthRestoreLastTime = 0f;
 				// The timer starts fresh only when this drop takes stamina just below the
 				// threshold; if stamina was already lower, the running timer keeps going.
 				if(GameDataManager.strenth == GameConfig.maxStrenthRestroeThreshold - 1)
 				{
+					strengthRestoreLastTime = 0f;
 					strengthRestoreStartTime = nowTime.ToString();
 
 					PlayerPrefs.SetString("StrenthRstStrtTm",strengthRestoreStartTime);
@@ -542,6 +542,7 @@ public class CDManager{
 		// The counter is incremented after the timestamp is saved.
 		playPrizeCount ++;
 		PlayerPrefs.SetInt("playPrizeCount",playPrizeCount);
+		PlayerPrefs.Save();
 
 
 	}
