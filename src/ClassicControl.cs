@@ -515,7 +515,7 @@ public class ClassicControl : GameControl
         // The flight direction is recorded before the velocity is applied, and shootResult,
         // checked at the end of this method, is read after AddVelocityAndCalResultEvaluate has
         // run.
-        shooterManager.arrow.GetComponent<ArrowObj>().RecordEulerAngle(shooterManager.arrow.transform.forward);
+        shooterManager.arrow.GetComponent<ArrowObj>().RecordEulerAngle(shooterManager.arrow.transform.eulerAngles);
         AddVelocityAndCalResultEvaluate();
 
         classicUiManager.EndAimTime();
@@ -1126,6 +1126,7 @@ public class ClassicControl : GameControl
         ClassicDataManager.ResetRoundData();
         senceInitor.ResetBridlesForClassic();
         ResetCurBridle();
+        InitOtherParam();
         environmentManager.ResetWindParam(0);
         classicUiManager.ResetScore();
         classicUiManager.SetRound();
@@ -1312,7 +1313,7 @@ public class ClassicControl : GameControl
                         return true;
                     }
                 }
-                else if (ClassicDataManager.otherScore[ClassicDataManager.gameRound - 1] > ClassicDataManager.selfScore[ClassicDataManager.gameRound - 1])
+                else if (ClassicDataManager.otherScore[ClassicDataManager.gameRound - 1] == ClassicDataManager.selfScore[ClassicDataManager.gameRound - 1])
                 {
                     if (Random.Range(0, 5) == 0)
                     {

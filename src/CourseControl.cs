@@ -265,7 +265,7 @@ public class CourseControl : GameControl
 			
 		bridleManager.movement.GetComponent<TargetMovement> ().PauseMove ();
 		MusicManager.PlaySound("sound/ArrowShoot");
-		shooterManager.arrow.GetComponent<ArrowObj>().RecordEulerAngle(shooterManager.arrow.transform.forward);
+		shooterManager.arrow.GetComponent<ArrowObj>().RecordEulerAngle(shooterManager.arrow.transform.eulerAngles);
 		AddVelocityAndCalResultEvaluate ();
 		shooterManager.arrow.transform.SetParent (null);
 		shooterManager.isArrowNew = false;

@@ -390,7 +390,7 @@ public class GameControl : MonoBehaviour
 
 		MusicManager.PlaySound("sound/ArrowShoot");
         //记录箭离开弓瞬间的朝向
-        shooterManager.arrow.GetComponent<ArrowObj>().RecordEulerAngle(shooterManager.arrow.transform.forward);
+        shooterManager.arrow.GetComponent<ArrowObj>().RecordEulerAngle(shooterManager.arrow.transform.eulerAngles);
         AddVelocityAndCalResultEvaluate();
 		shooterManager.arrow.transform.SetParent(null);
 		if(shootResult == ShootResult.perfecet)

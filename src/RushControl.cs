@@ -427,7 +427,7 @@ public class RushControl : GameControl {
 
 		MusicManager.PlaySound ("sound/ArrowShoot");
 
-        shooterManager.arrow.GetComponent<ArrowObj>().RecordEulerAngle(shooterManager.arrow.transform.forward);
+        shooterManager.arrow.GetComponent<ArrowObj>().RecordEulerAngle(shooterManager.arrow.transform.eulerAngles);
 
         Vector3 shootForce = CalAndArrowAddVelocity();
 
