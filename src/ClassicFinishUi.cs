@@ -225,6 +225,11 @@ public class ClassicFinishUi:MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
 
+        if (!GetAiMatch().isSameOppent)
+        {
+            yield break;
+        }
+
         isOpponentReady = true;
 
         Image imgBtmOppentent = imgBtmPlayer2;
