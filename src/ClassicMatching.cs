@@ -111,6 +111,7 @@ public class ClassicMatching : MonoBehaviour
         else
         {
             txtStatus.text = "搜索...";
+            txtStatus.color = Color.white;
             imgHead.gameObject.SetActive(false);
             palMatch.gameObject.SetActive(true);
             imgBtmPlayerMatch = imgBtmPlayer;
