@@ -327,7 +327,7 @@ public class ClassicSleceUI : MonoBehaviour {
     protected IEnumerator ShowRule( float delay ,int index ) {
         yield return new WaitForSeconds( delay );
         isClickingShow = false;
-        GameObject item = imgContent.transform.GetChild( sliderControl.index - 1 ).gameObject;
+        GameObject item = imgContent.transform.GetChild( index - 1 ).gameObject;
 
         if ( isRulling ) {
             item.transform.Find( "palMap" ).gameObject.SetActive( false );
