@@ -330,7 +330,7 @@ public class ClassicUiManager : GameUiBaseManager
         tempColor.a = 0.1f;
         imgCup.color = tempColor;
         var twCupFade = imgCup.DOFade(1f, timeStep0);
-        twCupScale.SetEase(Ease.InQuad);
+        twCupFade.SetEase(Ease.InQuad);
 
         //杯子移动
         float timeStep = 0.7f;
@@ -421,7 +421,7 @@ public class ClassicUiManager : GameUiBaseManager
         tempColor.a = 0.1f;
         imgCup.color = tempColor;
         var twCupFade = imgCup.DOFade(1f, timeStep0);
-        twCupScale.SetEase(Ease.InQuad);
+        twCupFade.SetEase(Ease.InQuad);
 
         //杯子移动
         float timeStep = 0.7f;
@@ -664,7 +664,7 @@ public class ClassicUiManager : GameUiBaseManager
         twFadeIn.SetEase(Ease.OutQuad);
 
         Tween twFadeOut = imgTimeOutFade.DOFade(0f, 0.375f);
-        twFadeIn.SetEase(Ease.OutQuad);
+        twFadeOut.SetEase(Ease.OutQuad);
 
         Sequence sequence = DOTween.Sequence();
         sequence.Append(twFadeIn);
@@ -721,7 +721,7 @@ public class ClassicUiManager : GameUiBaseManager
     public void OverTimePrepare()
     {
         for (int i = 0; i < imgCups.Count; i++)
-            GameObject.Destroy(imgCups[i]);
+            GameObject.Destroy(imgCups[i].gameObject);
         imgCups.Clear();
 
         imgOverTime.gameObject.SetActive(true);
@@ -759,7 +759,7 @@ public class ClassicUiManager : GameUiBaseManager
         Tween twScale = imgCutDown.rectTransform.DOScale(new Vector3(1f, 1f, 1f), 0.5f);
         twScale.SetEase(Ease.OutBack);
         Tween twFade = imgCutDown.DOFade(1f, 0.5f);
-        twScale.SetEase(Ease.OutQuad);
+        twFade.SetEase(Ease.OutQuad);
 
         Sequence sequence = DOTween.Sequence();
         sequence.Append(twScale);
