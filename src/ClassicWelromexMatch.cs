@@ -151,7 +151,7 @@ public class ClassicWelromexMatch : GameWelromexBase {
         }
     }
     public void UpdateAvgClassicEvaluate(int newEvaluate) {
-        if (newEvaluate < (avgEvaluate[curGameLev-1] * 0.4f) && avgEvaluate.Count > 3) {
+        if (newEvaluate < (avgEvaluate[curGameLev-1] * 0.4f) && avgEvaluateCount[curGameLev-1] > 3) {
             return;
         }
         int count = avgEvaluateCount[curGameLev-1];
