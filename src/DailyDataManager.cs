@@ -59,14 +59,21 @@ public class DailyDataManager {
 
     static void ReorderDailyDataByType(){
         dailyInuse = new List<int>();
+        List<int> savedInuse = PlayerPrefsX.GetIntList("dailyInuseIds");
+        bool keepSaved = savedInuse.Count == curTaskTypes.Count && !CDManager.IsDayRefresh(lastDailyTime) && !GameDataManager.isNeedRefreshData;
         for (int i = 0; i < curTaskTypes.Count; i++) {
             //每天任务类型取自curTaskTypes
             int type = curTaskTypes [i];
+            if (keepSaved && dailyGrpByType [type - 1].IndexOf (savedInuse [i]) >= 0) {
+                dailyInuse.Add (savedInuse [i]);
+                continue;
+            }
             int typedCount = dailyGrpByType [type - 1].Count;
             int index = UnityEngine.Random.Range (0, typedCount);
             int dataID = dailyGrpByType[type-1][index];
             dailyInuse.Add (dataID);
         }
+        PlayerPrefsX.SetIntList("dailyInuseIds", dailyInuse);
     }
 
     static void LoadCompPercent(){
@@ -77,6 +84,11 @@ public class DailyDataManager {
             ableTaskType.Add (i);
         }
         int picked = 0;
+        List<int> savedTaskTypes = PlayerPrefsX.GetIntList("dailyTaskTypes");
+        if (savedTaskTypes.Count == dailyCount-1 && !CDManager.IsDayRefresh(lastDailyTime) && !GameDataManager.isNeedRefreshData) {
+            curTaskTypes = savedTaskTypes;
+            picked = dailyCount-1;
+        }
         while (picked < dailyCount-1) {
             int random = UnityEngine.Random.Range(0, ableTaskType.Count);
             int id = ableTaskType [random];
@@ -87,6 +99,7 @@ public class DailyDataManager {
             }
             ableTaskType.RemoveAt (random);
         }
+        PlayerPrefsX.SetIntList("dailyTaskTypes", curTaskTypes);
         //加上每日六的全部完成任务类型
         curTaskTypes.Add((int)(TaskType.completeDaily));
         PublicFunction.QSortListInt(ref curTaskTypes, 0, curTaskTypes.Count - 1);
@@ -140,6 +153,7 @@ public class DailyDataManager {
         dailyCompleteCount = 0;
         lastDailyTime = System.DateTime.Now.ToString();
         isAllReceived = false;
+        PlayerPrefs.SetInt("isAllDailyReceived", 0);
         PlayerPrefs.SetString("lastDailyTime", lastDailyTime);
         PlayerPrefs.Save();
         BitMapManager.ResetBitMap(curTaskTypes.Count, out completeBitmap, "DailyCompleteBitmap");
