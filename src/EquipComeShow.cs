@@ -79,7 +79,7 @@ public class EquipComeShow : MonoBehaviour {
             transformObj = equip;
             equip.transform.SetParent(erulerObj.transform, false);
             equip.transform.localPosition = new Vector3(0, 0, -5);
-            transformObj.transform.localRotation = new Quaternion(0, 0, 0, 0);
+            transformObj.transform.localRotation = Quaternion.identity;
             appearTime =2.0f;
         }
         else if(equipData.type==EquipType.bow)
@@ -91,7 +91,7 @@ public class EquipComeShow : MonoBehaviour {
             equip.transform.SetParent(erulerObj.transform, false);
             equip.transform.Find("sight").gameObject.SetActive(false);
             equip.transform.localPosition = new Vector3(-1,0 , 0);
-            transformObj.transform.localRotation = new Quaternion(0, 0, 0, 0);
+            transformObj.transform.localRotation = Quaternion.identity;
         }
         else if(equipData.type==EquipType.sight)
         {
@@ -104,7 +104,7 @@ public class EquipComeShow : MonoBehaviour {
             equip.transform.localPosition = new Vector3(-0.168f, 0.015f, 0);
             equip.transform.localScale = new Vector3(1.222f, 1.0f, 1.0f);
             transformObj.transform.localPosition = new Vector3(-0.168f, 0, -0.1f);
-            transformObj.transform.localRotation = new Quaternion(0, 0, 0, 0);
+            transformObj.transform.localRotation = Quaternion.identity;
         }
         else if(equipData.type==EquipType.gear)
         {
@@ -311,7 +311,7 @@ public class EquipComeShow : MonoBehaviour {
             lastTime = 0;
             if(equipData.type == EquipType.bow || equipData.type == EquipType.sight)
             {
-                transformObj.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                transformObj.transform.localRotation = Quaternion.identity;
             }
             status = EquipShowStatus.loopgo;
         }
