@@ -50,12 +50,11 @@ public class FreeEquipGuid : MonoBehaviour {
 		// before calling.
 		EquipData equipData = EquipDataManager.GetNewUnlockEquip (0);
 
-		Text txtMission = btnEquipGuid.transform.Find ("txtMission").GetComponent<Text> ();
-		txtMission.text = "完";
+		Text txtStatus = btnEquipGuid.transform.Find ("txtStatus").GetComponent<Text> ();
+		txtStatus.text = "完";
 
 		btnEquipGuid.transform.Find ("btmFinish").gameObject.SetActive (true);
-		// RefreshPublicInfo rewrites txtMission, so the label set above is replaced by the unlock
-		// description.
+		// RefreshPublicInfo rewrites txtMission with the unlock description.
 		RefreshPublicInfo (equipData);
 
 		SpriteAnimation anim = btnEquipGuid.transform.Find ("btmFinish").Find ("imgEffect").GetComponent <SpriteAnimation> ();
