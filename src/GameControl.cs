@@ -1644,7 +1644,7 @@ public class GameControl : MonoBehaviour
 		Vector3 tarPos = bridleManager.transform.position;
 		float rotationDirection = 3600;
 		LookatPoint(shooterManager.transform.gameObject
-		            ,tarPos,rotationDirection*Time.deltaTime);
+		            ,tarPos,rotationDirection);
 	}
 	public virtual void SetPlayerHitWrongTarget()
 	{
