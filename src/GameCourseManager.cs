@@ -136,12 +136,13 @@ public class GameCourseManager : MonoBehaviour
 	{
 		TouchProm.SetActive (true);
 		Image btmProm = TouchProm.transform.Find ("btmProm").GetComponent<Image> ();
-		btmProm.DOKill ();
+		btmProm.rectTransform.DOKill ();
 		
 		Tween scale1 = btmProm.rectTransform.DOScale (1.2f, 1f);
 		Tween scale2 = btmProm.rectTransform.DOScale (1f, 1f);
 		
 		Sequence mySequence = DOTween.Sequence ();
+		mySequence.SetTarget (btmProm.rectTransform);
 		mySequence.Append (scale1); 
 		mySequence.Append (scale2); 
 		mySequence.SetLoops (1000); 
@@ -153,12 +154,13 @@ public class GameCourseManager : MonoBehaviour
 	{
 		btmFinishProm.SetActive (true);
 		Image btmProm = btmFinishProm.transform. GetComponent<Image> ();
-		btmProm.DOKill ();
+		btmProm.rectTransform.DOKill ();
 		
 		Tween scale1 = btmProm.rectTransform.DOScale (1.2f, 1f);
 		Tween scale2 = btmProm.rectTransform.DOScale (1f, 1f);
 		
 		Sequence mySequence = DOTween.Sequence ();
+		mySequence.SetTarget (btmProm.rectTransform);
 		mySequence.Append (scale1); 
 		mySequence.Append (scale2); 
 		mySequence.SetLoops (1000); 
