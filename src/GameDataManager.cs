@@ -340,7 +340,7 @@ public class GameDataManager : MonoBehaviour {
     public static int GetPerfectCount()
     {
         int count = 0;
-        for (int i = 0; i < TrainStar.Length-1; i++ )
+        for (int i = 0; i < TrainStar.Length; i++ )
         {
             if (TrainStar[i] == 3)
             {
@@ -961,6 +961,10 @@ public class GameDataManager : MonoBehaviour {
 
     public static int GetPassTrainingCount()
     {
+        if (unlockTrainLevel > totalTrainLevel)
+        {
+            return totalTrainLevel;
+        }
         if (TrainStar[unlockTrainLevel - 1] == 0)
         {
             return unlockTrainLevel - 1;
