@@ -353,7 +353,7 @@ public class GameLevTargetManager
         }
         else if(gameTargetList[targetNum].type == GameTargetType.giftNotMoreThan || gameTargetList[targetNum].type == GameTargetType.bottleNotMoreThan)
         {
-            isSuccess = gameTargetRecord[targetNum] < gameTargetList[targetNum].passData;
+            isSuccess = gameTargetRecord[targetNum] <= gameTargetList[targetNum].passData;
         }
         else
         {
