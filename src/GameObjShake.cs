@@ -36,7 +36,7 @@ public class GameObjShake : MonoBehaviour
     {
         if (shake > 0)
         {
-            var realPaiPosition = new Vector3(-1 + UnityEngine.Random.value * shakeAmount, -1 + UnityEngine.Random.value * shakeAmount, 0);
+            var realPaiPosition = new Vector3((UnityEngine.Random.value * 2 - 1) * shakeAmount, (UnityEngine.Random.value * 2 - 1) * shakeAmount, 0);
             var realVibrateAmount = realPaiPosition * frame;
             camTransform.localPosition = originalPos + realVibrateAmount;
             shake -= Time.deltaTime * decreaseFactor;
