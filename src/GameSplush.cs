@@ -20,7 +20,7 @@ public class GameSplush : MonoBehaviour
 		Tween t3 = Splush.DOFade(0,0.5f).SetEase(Ease.InQuad);
 		Sequence s = DOTween.Sequence();
 		s.Append(t1);
-		s.Join(t1);
+		s.Join(t2);
 		s.AppendInterval(0.5f);
 		s.Append(t3);
 
