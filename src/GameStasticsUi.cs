@@ -97,11 +97,14 @@ public class GameStasticsUi : MonoBehaviour {
 		isLoginin = true;
 		MusicManager.PlaySoundWithEvent (SoundEvent.clickBtn, -1);
 		if (!GameSDKManager.s_instance.isGoogleLogin) {
+			isLoginin = false;
 			return;
 		}
 		btnGoogleLogout.gameObject.SetActive (false);
 		GameSDKManager.s_instance.GoogleLogout ();
 		GameSDKManager.s_instance.isGoogleLogin = false;
+		isLoginin = false;
+		RefreshGoogleSelfLB ();
 	}
 
 	public void RefeshSelfWhenLoginSuc () {
