@@ -797,7 +797,7 @@ public class GameUiManger : GameUiBaseManager
         }
         if (ChallengeDataManager.rank < bestRank)
         {
-            palRankRise.gameObject.SetActive(false);
+            palRankRise.gameObject.SetActive(true);
             int offset = bestRank - ChallengeDataManager.rank;
             palRankRise.transform.Find("txtRiseData").GetComponent<Text>().text = "+" + offset.ToString();
 
@@ -991,6 +991,7 @@ public class GameUiManger : GameUiBaseManager
         reflushPauseBoder();
 
         passTargeShow = Instantiate(palPassTarget);
+        GameObject curPassTargeShow = passTargeShow;
         passTargeShow.transform.SetParent(cvsGame.transform, false);
 
         float width = palPassTarget.GetComponent<Image>().rectTransform.rect.height + 10;
@@ -1022,7 +1023,7 @@ public class GameUiManger : GameUiBaseManager
             mySequence.Insert(1f, tw);
         }
 
-        mySequence.OnComplete(DeletePassTargetShow);
+        mySequence.OnComplete(() => { if (curPassTargeShow) { Destroy(curPassTargeShow); } });
 
 
     }
@@ -1234,6 +1235,10 @@ public class GameUiManger : GameUiBaseManager
         else
         {
             btnOk.interactable = false;
+        }
+        if (posPalSkip == Vector3.zero)
+        {
+            posPalSkip = palPayForSkip.rectTransform.localPosition;
         }
         palPayForSkip.gameObject.SetActive(true);
         Tween pal = palPayForSkip.rectTransform.DOLocalMoveY(0, 0.5f, false).SetEase(DG.Tweening.Ease.OutBack);
@@ -1628,6 +1633,7 @@ public class GameUiManger : GameUiBaseManager
                 selfTexture = tt;
             }
         }
+        wwwTexture.Dispose();
     }
 
 
