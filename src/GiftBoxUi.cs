@@ -179,6 +179,7 @@ public class GiftBoxUi : MonoBehaviour {
 			curIndex = index;
 			AwardGoldEvent ();
 			FadeOutAndCheckGift ();
+			Invoke ("EnableContentGrid", 0.6f);
 		}
 	}
 
