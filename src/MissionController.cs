@@ -388,7 +388,7 @@ public class MissionController : GameControl
         {
             MusicManager.PlaySoundWithEvent(SoundEvent.missTarget);
 
-            if (cutDownTime > 0f)//挑战
+            if (cutDownTime > 0f && missionUiManager.excetingUi != null)//挑战
             {
                 missionUiManager.excetingUi.RefreshExcetingPercentWithScore(0f, GameDifficult.low);
             }
