@@ -117,7 +117,7 @@ public class MissionDataManager {
 
     public static void CheckMissionFinish(int id)
     {
-        if (!BitMapManager.GetBitmap(mapsetMission,id))
+        if (BitMapManager.GetBitmap(mapsetMission,id))
         {
             int pos = uncompeleteMissions.IndexOf(id);
             if (pos != -1)
