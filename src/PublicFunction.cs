@@ -32,12 +32,11 @@ public class PublicFunction
 
 	public static void BubblingSortListInt(ref List<int> list, int left, int right)
 	{
-		int count = list.Count;
-		for(int i=0; i<list.Count; i++)
+		for(int i=left; i<=right; i++)
 		{
 			int key = list[i];
 			int index = i;
-			for(int j=i+1; j<list.Count; j++)
+			for(int j=i+1; j<=right; j++)
 			{
 				if(list[j] < key)
 				{
