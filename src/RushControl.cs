@@ -672,7 +672,9 @@ public class RushControl : GameControl {
 
 			if (IsSelf (shooterManager.arrow.GetComponent<ArrowObj> ().shooterIdx)) {
 				MusicManager.PlaySoundWithEvent(SoundEvent.missTarget, -1);
-				rushUiManager.excetingUi.RefreshExcetingPercentWithScore (0, GameDifficult.low);
+				if (rushUiManager.excetingUi != null) {
+					rushUiManager.excetingUi.RefreshExcetingPercentWithScore (0, GameDifficult.low);
+				}
 
 				cameraManager.NoticeArrowOver ();
 
@@ -860,7 +862,10 @@ public class RushControl : GameControl {
 
     public override void SelfHitCollision()
     {
-        rushUiManager.excetingUi.RefreshExcetingPercentWithScore(0, GameDifficult.low);
+        if (rushUiManager.excetingUi != null)
+        {
+            rushUiManager.excetingUi.RefreshExcetingPercentWithScore(0, GameDifficult.low);
+        }
         setShootStatus(ShootStatus.showResult);
     }
 
