@@ -157,7 +157,7 @@ public class RushWelromexMatch : GameWelromexBase {
 	public void UpdateAvgRushEvaluate(int newEvaluate)
 	{
 
-		if (newEvaluate < avgEvaluate[curGameLev - 1] * 0.4f && avgEvaluate.Count > 3 )
+		if (newEvaluate < avgEvaluate[curGameLev - 1] * 0.4f && avgEvaluateCount[curGameLev - 1] > 3 )
 		{
 			return;
 		}
