@@ -617,6 +617,7 @@ public class ShooterManager : MonoBehaviour
         if (curDrawtime >= timeDrawArrow)
         {
             curDrawtime = 0f;
+            isDrawing = false;
             gameControl.setShootStatus(ShootStatus.otherAim);
         }
 
