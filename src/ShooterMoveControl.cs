@@ -190,7 +190,7 @@ public class ShooterMoveControl : MonoBehaviour
 
     /// <summary>
     /// Inside the static thresholds the camera keeps yaw or pitch at 0; beyond them it takes the
-    /// shooter's angle shifted by GameConfig.maxDownAimStaticRotation, and it always copies the
+    /// shooter's angle shifted by a static threshold from GameConfig, and it always copies the
     /// shooter's roll.
     /// </summary>
     void CameraMoveFollowBow()
@@ -209,7 +209,7 @@ public class ShooterMoveControl : MonoBehaviour
         }
         else if (gameControl.shooterManager.transform.eulerAngles.y >= GameConfig.maxRightAimStaticRotation)
         {
-            tempVec.y = gameControl.shooterManager.transform.eulerAngles.y - GameConfig.maxDownAimStaticRotation;
+            tempVec.y = gameControl.shooterManager.transform.eulerAngles.y - GameConfig.maxRightAimStaticRotation;
         }
         else
         {
