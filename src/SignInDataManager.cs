@@ -2,7 +2,7 @@
  * Tracks a weekly sign-in. LoadSignData reads the reward list from JSON and the claim count and
  * last claim and refresh times from PlayerPrefs; CheckSignRefresh clears the count once a new week
  * has begun. CheckCanReceive allows at most one claim per day and no more claims than the weekday
- * number, and ReceiveSign records a claim. Times are stored with DateTime.ToString and read back
+ * number plus one, and ReceiveSign records a claim. Times are stored with DateTime.ToString and read back
  * with Convert.ToDateTime, both in the current culture's format. LoadSignData must run first,
  * because the other methods read signDatas.
  */
@@ -54,9 +54,9 @@ public class SignInDataManager {
         }
         DateTime lastReciveTime = Convert.ToDateTime(lastReciveDateTime);
         DateTime curTime = System.DateTime.Now;
-    	// Example: on a Wednesday (DayOfWeek 3), with two claims made and the last one on another
-    	// day, a third claim is allowed; a fourth has to wait until Thursday.
-    	return receiveCount < signDatas.Count && receiveCount < (int)curTime.DayOfWeek 
+    	// Example: on a Wednesday (DayOfWeek 3), with three claims made and the last one on another
+    	// day, a fourth claim is allowed; a fifth has to wait until Thursday.
+    	return receiveCount < signDatas.Count && receiveCount < (int)curTime.DayOfWeek + 1 
 			&& (curTime.Day != lastReciveTime.Day || curTime.Year != lastReciveTime.Year);
 	}
 	
@@ -95,7 +95,7 @@ public class SignInDataManager {
         else if (updateTime.Year == curTime.Year - 1)
         {
             int leftDay = 365;
-            if (curTime.Year % 4 == 0)
+            if (updateTime.Year % 4 == 0)
             {
                 leftDay = 366;
             }
@@ -106,6 +106,10 @@ public class SignInDataManager {
             int sum = leftDay - (updateTime.DayOfYear - 1);
             sum += curTime.DayOfYear;
             if (sum > 7)
+            {
+                return true;
+            }
+            else if (curWeek < updateWeek)
             {
                 return true;
             }
@@ -145,7 +149,7 @@ public class SignInDataManager {
 	
 	//获取特定签到数据
 	public static SignInData GetSignData(int index){
-		if(receiveCount < signDatas.Count ){
+		if(index < signDatas.Count ){
         	return signDatas[index] as SignInData ;
     	}
     	return null ; 
