@@ -94,7 +94,7 @@ public class SliderControl : MonoBehaviour {
 		mMoveSpeed = 0;
         // Item n sits at (n-1)/(itemCount-1): with 5 items, item 3 targets 2/4 = 0.5. lastValue is
         // set to the target so later drags are measured from the resting position.
-        mTargetValue = Mathf.Floor(index - 1)/Mathf.Floor((float)(itemCount - 1));
+        mTargetValue = itemCount > 1 ? Mathf.Floor(index - 1)/Mathf.Floor((float)(itemCount - 1)) : 0;
 		lastValue = mTargetValue;
     }
 
@@ -122,6 +122,8 @@ public class SliderControl : MonoBehaviour {
                 Debug.LogError("!!!!!");
                 break;
         }
+        isScrolling = true;
+        mMoveSpeed = 0;
         mNeedMove = true;
     }
 
@@ -162,7 +164,7 @@ public class SliderControl : MonoBehaviour {
                     // Computes the fraction of the way from lastIndex to index. With 5 items
                     // moving from 2 to 3, a bar value of 0.375 gives (1.5 + 1 - 2) / 1 = 0.5, so
                     // both items are sent 0.5.
-                    float targetValue = Mathf.Abs((m_Scrollbar.value * (itemCount - 1) + 1 - lastIndex) / (index - lastIndex));
+                    float targetValue = index == lastIndex ? 0 : Mathf.Abs((m_Scrollbar.value * (itemCount - 1) + 1 - lastIndex) / (index - lastIndex));
                     classicSleceUI.SetItemChange(index, targetValue, false);
                     classicSleceUI.SetItemChange(lastIndex, 1 - targetValue, false);
                 }
