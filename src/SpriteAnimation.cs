@@ -108,6 +108,7 @@ public class SpriteAnimation : MonoBehaviour
         gameObject.SetActive(true);
         isPlaying = true;
         curFrame = 0;
+        countFrame = 0;
     }
 
     public void stop()
