@@ -45,9 +45,7 @@ public class SpriteFrameManager  {
     private static List<SpriteAnimation> batchSpriteFrame;
     public static void SetSpriteFrameBatch(List<SpriteAnimation> spriteAnimations)
     {
-        // Clearing here empties the previously held list object itself, so passing that same list
-        // again leaves an empty batch.
-        ResetBatch();
+        // The previously held list is let go rather than cleared, so the caller's list stays intact.
         batchSpriteFrame = spriteAnimations;
     }
 
