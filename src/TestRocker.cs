@@ -19,7 +19,7 @@ public class TestRocker : MonoBehaviour
 	    }
 
 
-	    transform.GetComponent<Rigidbody>().AddForce(force);
+	    transform.GetComponent<Rigidbody>().AddForce(force * (Time.deltaTime / Time.fixedDeltaTime));
 
 		
 	}
