@@ -393,7 +393,15 @@ public class TopUiManager : MonoBehaviour {
         if (gameUi!=null)
         {
             UIBaseManager.isTopBan = false;
+            if (palMask != null)
+            {
+                palMask.SetActive(false);
+            }
             UIBaseManager.PopBorder();
+            if (UIBaseManager.GetBorderCount() == 0)
+            {
+                UIBaseManager.ShowParticles();
+            }
         }
         else if (UIBaseManager.isTopBan == true)
         {
@@ -543,6 +551,7 @@ public class TopUiManager : MonoBehaviour {
             image.sprite = Sprite.Create(GameSDKManager.s_instance.headTexture, new Rect(0, 0, GameSDKManager.s_instance.headTexture.width, GameSDKManager.s_instance.headTexture.height), new Vector2(0.5f, 0.5f));
 
         }
+        wwwTexture.Dispose();
     }
 
     public void ChangeGold(int gold)
