@@ -131,6 +131,7 @@ public class TrainLeveBtnManager : MonoBehaviour {
         int lev = GameDataManager.GetUnlockTrainLev();
         GameObject btns = transform.Find("offsetScrll").Find("mapBG").gameObject;
         flagOffset.gameObject.SetActive(true);
+        flagOffset.transform.DOKill();
         if (GameSDKManager.s_instance.isGoogleLogin)
         {
             Image imgHead = flagOffset.transform.Find("flagNopass").Find("imgHead").GetComponent<Image>();
@@ -183,6 +184,7 @@ public class TrainLeveBtnManager : MonoBehaviour {
         Tween tween2 = flagNopass.transform.DOLocalMoveY(downY, 0.5f).SetEase(Ease.InQuad);
         sequence.Append(tween1);
         sequence.Append(tween2);
+        sequence.SetTarget(flagNopass.transform);
         sequence.SetLoops(10000);
         yield break; 
     }
