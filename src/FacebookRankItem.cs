@@ -30,9 +30,11 @@ public class FacebookRankItem : MonoBehaviour {
 		if (wwwTexture.error != null)
 		{
 			Debug.Log("error :" + wwwTexture.error);
+			wwwTexture.Dispose();
 			yield break;
 		}
 		Texture2D texture = wwwTexture.texture;
+		wwwTexture.Dispose();
 		if (texture == null || headImage == null)
 		{
 			Debug.Log("error : load head image failed");

@@ -41,6 +41,7 @@ public class UIBaseManager {
 		if(i >= 0){
 
 			listUI.RemoveAt(i);
+			listNessBeginCallBack.RemoveAt(i);
 		}
 	}
 
@@ -214,7 +215,8 @@ public class UIBaseManager {
 
 		if(pathName != string.Empty){
 
-			Image btnName = btn.transform.Find("imgName").GetComponent<Image>();
+			Transform nameTrans = btn.transform.Find("imgName");
+			Image btnName = nameTrans == null ? null : nameTrans.GetComponent<Image>();
 			if(btnName != null){
 
 				btnName.overrideSprite = Resources.Load(pathName, typeof(Sprite)) as Sprite;
@@ -239,7 +241,8 @@ public class UIBaseManager {
 		if(!btn.interactable)
 			return;
 
-		Image btnName = btn.transform.Find("imgName").GetComponent<Image>();
+		Transform nameTrans = btn.transform.Find("imgName");
+		Image btnName = nameTrans == null ? null : nameTrans.GetComponent<Image>();
 		if(btnName == null)
 			return;
 
@@ -1489,6 +1492,7 @@ public class UIBaseManager {
 				image.sprite = Sprite.Create(GameSDKManager.s_instance.OpponentTexture, new Rect(0, 0, GameSDKManager.s_instance.OpponentTexture.width, GameSDKManager.s_instance.OpponentTexture.height), new Vector2(0.5f, 0.5f));
 			}  
 		}  
+		wwwTexture.Dispose();
 	}  
 
 
@@ -1554,6 +1558,7 @@ public class UIBaseManager {
 			}
 			
 		}  
+		wwwTexture.Dispose();
 	}  
 		
 	public static string GetUiSpritePath(string uiName){
@@ -1707,7 +1712,7 @@ public class UIBaseManager {
 			return "使目标更接近.";
 			
 		}
-		return GetUiSpritePath(string.Empty);
+		return string.Empty;
 	}
 
 
