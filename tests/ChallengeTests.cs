@@ -177,6 +177,8 @@ public class ChallengeTests
 		Assert.Equal(2, PlayerPrefs.GetInt("ChallengeBestRound"));
 		Assert.Equal((5 + arrowsLeft).ToString(), Text(board, "txtArrowCount"));
 		Assert.Equal(ChallengeDataManager.rank.ToString(), Text(board, "txtRankData"));
+		Assert.True(board.transform.Find("palRank").gameObject.activeSelf);          // better than the default rank
+		Assert.Equal("+" + (GameConfig.defaultRank - ChallengeDataManager.rank), Text(board, "palRank/txtRiseData"));
 		Assert.Equal(strength, GameDataManager.strenth);
 		Assert.Equal(stars, GameDataManager.GetTrainStar(1));
 	}

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,18 @@ public class ClaimTests
 	}
 
 	[Fact]
+	public void TheLastSignInRowIsStillReadAfterItsClaim()
+	{
+		World.Load();
+		int last = SignInDataManager.GetSignDataCount() - 1;
+		SignInDataManager.receiveCount = last;
+
+		SignInDataManager.ReceiveSign();
+
+		Assert.Equal(last + 1, SignInDataManager.GetSignData(last).id);       // SignUi shows the claimed row's award
+	}
+
+	[Fact]
 	public void ADailyTaskIsCompletedByItsProgressAndThenReceived()
 	{
 		World.Load();
@@ -41,6 +54,34 @@ public class ClaimTests
 		DailyDataManager.ReceiveTask(index);
 
 		Assert.Equal(TaskStatus.received, DailyDataManager.GetShowTaskStatus(index));
+	}
+
+	[Fact]
+	public void TheDaysTasksKeepTheirProgressThroughARestartAndANewDayClearsTheAllReceivedFlag()
+	{
+		UnityEngine.Random.seed = 1;
+		World.Load();
+		int index = 0;
+		while (DailyDataManager.GetDailyDataShow(index).task == TaskType.completeDaily)
+		{
+			index++;
+		}
+		DailyData task = DailyDataManager.GetDailyDataShow(index);
+		DailyDataManager.AddCompPercetCount(task.task, task.passdata - 1);
+		int[] shown = Enumerable.Range(0, DailyDataManager.dailyCount).Select(i => DailyDataManager.GetDailyDataShow(i).id).ToArray();
+
+		UnityEngine.Random.seed = 2;                                           // the restart draws other random numbers
+		World.Restart();
+
+		Assert.Equal(shown, Enumerable.Range(0, DailyDataManager.dailyCount).Select(i => DailyDataManager.GetDailyDataShow(i).id));
+		DailyDataManager.AddCompPercetCount(task.task, 1);
+		Assert.True(DailyDataManager.CheckCompleteTask(task.task));
+
+		PlayerPrefs.SetInt("isAllDailyReceived", 1);                        // yesterday's all-done reward was taken
+		PlayerPrefs.SetString("lastDailyTime", System.DateTime.Now.AddDays(-1).ToString());
+		World.Restart();
+		World.Restart();
+		Assert.False(DailyDataManager.isAllReceived);
 	}
 
 	[Fact]

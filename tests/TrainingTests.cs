@@ -28,4 +28,27 @@ public class TrainingTests
 		Assert.True(GameLevTargetManager.IsPassThisLev(true));              // 35 of 20 / 30 / 40
 		Assert.Equal(2, GameLevTargetManager.GetFinishStar(true));
 	}
+
+	[Fact]
+	public void ThreeStarsOnTheLastLevelCountAsAPerfectLevel()
+	{
+		World.Load();
+		GameDataManager.SetTrainStar(GameDataManager.totalTrainLevel, 3);
+
+		Assert.Equal(1, EquipDataManager.GetUnlockPercent(EquipUnlockCond.passTrainingPerfect));   // as FreeEquipGuid shows it
+	}
+
+	[Fact]
+	public void StaminaTimeCarriedOverAStartCountsOnceTowardTheNextPoint()
+	{
+		World.Load();
+		PlayerPrefs.SetInt("GameStrenth", 3);
+		PlayerPrefs.SetString("StrenthRstStrtTm", System.DateTime.Now.AddSeconds(-1000).ToString());
+
+		World.Restart();
+		World.Restart();                                                    // started again soon after
+
+		Assert.Equal(3, GameDataManager.strenth);
+		Assert.InRange(CDManager.CalStrengthSurplusTime(), GameConfig.strengthRestroreTime - 1005, GameConfig.strengthRestroreTime - 995);
+	}
 }

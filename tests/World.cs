@@ -27,6 +27,7 @@ public static class World
 		GameDataManager.isGameInit = false;
 		GameDataManager.isReloadOver = true;
 		GameDataManager.isGameDataPrepare = false;
+		GameDataManager.isNeedRefreshData = false;
 		Program.CreateLoadingScene();
 		string scene = Program.RunLoading();
 		UIBaseManager.UiInit();                                             // as the next screen's start does
