@@ -51,7 +51,7 @@ public class ArrowObj : MonoBehaviour
             transform.rotation = Quaternion.Slerp(startRotation, targetRotation, t);
 
             Vector3 curAngles = this.transform.eulerAngles;
-            curAngles.x = initShakeAngles.x + curve.Evaluate(lastShakeTime / (float)maxShakeTime) * maxAngle;
+            curAngles.x = initShakeAngles.x + curve.Evaluate(lastShakeTime / maxShakeTime) * maxAngle;
             this.transform.eulerAngles = curAngles;
         }
     }

@@ -321,7 +321,7 @@ public class GameLevTargetManager
     /// <param name="targetNum">关卡中第几个目标</param>
     public static void AddUpTarget(int targetNum)
     {
-        gameTargetRecord[targetNum] = (int)(gameTargetRecord[targetNum] + 1);
+        gameTargetRecord[targetNum] = gameTargetRecord[targetNum] + 1;
     }
 
     /// <summary>

@@ -98,9 +98,9 @@ public class GameSDKManager : MonoBehaviour
 		ResetSdkProc();
 		SetProcData();
 		
-		AddChildPro(new ProcFlow(SDKEventType.faceBookLogin, (int)2, (int)2));	
+		AddChildPro(new ProcFlow(SDKEventType.faceBookLogin, 2, 2));	
 
-		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, (int)(-1), (int)(-1)));	
+		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, -1, -1));	
 		
 		status = SDKStatus.waiting;
 		DoNextSdkProc();
@@ -115,11 +115,11 @@ public class GameSDKManager : MonoBehaviour
 		ResetSdkProc();
 		SetProcData();
 		
-		AddChildPro(new ProcFlow(SDKEventType.faceBookLogin, (int)2, (int)5));
-		AddChildPro(new ProcFlow(SDKEventType.refreshMyFBInfo, (int)3, (int)5));
-		AddChildPro(new ProcFlow(SDKEventType.refreshMyScore, (int)4, (int)5));
-		AddChildPro(new ProcFlow(SDKEventType.callbackLogin, (int)5, (int)5, callbackClss));
-		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, (int)(-1), (int)(-1)));
+		AddChildPro(new ProcFlow(SDKEventType.faceBookLogin, 2, 5));
+		AddChildPro(new ProcFlow(SDKEventType.refreshMyFBInfo, 3, 5));
+		AddChildPro(new ProcFlow(SDKEventType.refreshMyScore, 4, 5));
+		AddChildPro(new ProcFlow(SDKEventType.callbackLogin, 5, 5, callbackClss));
+		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, -1, -1));
 		
 		status = SDKStatus.waiting;
 		DoNextSdkProc();
@@ -130,8 +130,8 @@ public class GameSDKManager : MonoBehaviour
 		ResetSdkProc();
 		SetProcData(string.Empty,score);
 		
-		AddChildPro(new ProcFlow(SDKEventType.sumbitScoreToFB, (int)2, (int)2));
-		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, (int)(-1), (int)(-1)));
+		AddChildPro(new ProcFlow(SDKEventType.sumbitScoreToFB, 2, 2));
+		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, -1, -1));
 		
 		status = SDKStatus.waiting;
 		DoNextSdkProc();
@@ -146,11 +146,11 @@ public class GameSDKManager : MonoBehaviour
 		ResetSdkProc();
 		SetProcData();
 		
-		AddChildPro(new ProcFlow(SDKEventType.achieveRankScore, (int)2, (int)4));
-		AddChildPro(new ProcFlow(SDKEventType.achieveRankUsrInfo, (int)3, (int)4));
-		AddChildPro(new ProcFlow(SDKEventType.callbackFBRankSuc, (int)5, (int)5, callbackClssRank));
-		AddChildPro(new ProcFlow(SDKEventType.callbackFBRankFail, (int)5, (int)5, callbackClssRank));
-		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, (int)(-1), (int)(-1)));
+		AddChildPro(new ProcFlow(SDKEventType.achieveRankScore, 2, 4));
+		AddChildPro(new ProcFlow(SDKEventType.achieveRankUsrInfo, 3, 4));
+		AddChildPro(new ProcFlow(SDKEventType.callbackFBRankSuc, 5, 5, callbackClssRank));
+		AddChildPro(new ProcFlow(SDKEventType.callbackFBRankFail, 5, 5, callbackClssRank));
+		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, -1, -1));
 		
 		status = SDKStatus.waiting;
 		DoNextSdkProc();
@@ -161,15 +161,15 @@ public class GameSDKManager : MonoBehaviour
 		ResetSdkProc();
 		SetProcData();
 		
-		AddChildPro(new ProcFlow(SDKEventType.faceBookLogin, (int)2, (int)8));
-		AddChildPro(new ProcFlow(SDKEventType.refreshMyFBInfo, (int)3, (int)8));
-		AddChildPro(new ProcFlow(SDKEventType.refreshMyScore, (int)4, (int)8));
-		AddChildPro(new ProcFlow(SDKEventType.callbackLogin, (int)5, (int)8, callbackClssLogin));
-		AddChildPro(new ProcFlow(SDKEventType.achieveRankScore, (int)6, (int)8));
-		AddChildPro(new ProcFlow(SDKEventType.achieveRankUsrInfo, (int)7, (int)8));
-		AddChildPro(new ProcFlow(SDKEventType.callbackFBRankSuc, (int)9, (int)9, callbackClssRank));
-		AddChildPro(new ProcFlow(SDKEventType.callbackFBRankFail, (int)9, (int)9, callbackClssRank));
-		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, (int)(-1), (int)(-1)));
+		AddChildPro(new ProcFlow(SDKEventType.faceBookLogin, 2, 8));
+		AddChildPro(new ProcFlow(SDKEventType.refreshMyFBInfo, 3, 8));
+		AddChildPro(new ProcFlow(SDKEventType.refreshMyScore, 4, 8));
+		AddChildPro(new ProcFlow(SDKEventType.callbackLogin, 5, 8, callbackClssLogin));
+		AddChildPro(new ProcFlow(SDKEventType.achieveRankScore, 6, 8));
+		AddChildPro(new ProcFlow(SDKEventType.achieveRankUsrInfo, 7, 8));
+		AddChildPro(new ProcFlow(SDKEventType.callbackFBRankSuc, 9, 9, callbackClssRank));
+		AddChildPro(new ProcFlow(SDKEventType.callbackFBRankFail, 9, 9, callbackClssRank));
+		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, -1, -1));
 		
 		status = SDKStatus.waiting;
 		DoNextSdkProc();
@@ -184,10 +184,10 @@ public class GameSDKManager : MonoBehaviour
 		ResetSdkProc();
 		SetProcData();
 		
-		AddChildPro(new ProcFlow(SDKEventType.googleplusLogin, (int)2, (int)4));
-		AddChildPro(new ProcFlow(SDKEventType.loadGGPSelfLB, (int)3, (int)4));
-		AddChildPro(new ProcFlow(SDKEventType.callbackLogin, (int)4, (int)4, callbackClss));
-		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, (int)(-1), (int)(-1)));
+		AddChildPro(new ProcFlow(SDKEventType.googleplusLogin, 2, 4));
+		AddChildPro(new ProcFlow(SDKEventType.loadGGPSelfLB, 3, 4));
+		AddChildPro(new ProcFlow(SDKEventType.callbackLogin, 4, 4, callbackClss));
+		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, -1, -1));
 		
 		status = SDKStatus.waiting;
 		DoNextSdkProc();
@@ -203,8 +203,8 @@ public class GameSDKManager : MonoBehaviour
 		ResetSdkProc();
 		SetProcData(string.Empty,score,index);
 		
-		AddChildPro(new ProcFlow(SDKEventType.sumbitScoreToGGP, (int)2, (int)2));
-		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, (int)(-1), (int)(-1)));
+		AddChildPro(new ProcFlow(SDKEventType.sumbitScoreToGGP, 2, 2));
+		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, -1, -1));
 		
 		status = SDKStatus.waiting;
 		DoNextSdkProc();
@@ -225,11 +225,11 @@ public class GameSDKManager : MonoBehaviour
 		ResetSdkProc();
 		SetProcData(string.Empty,score: 0,idx: idx);
 		
-		AddChildPro(new ProcFlow(SDKEventType.updateGGPSelfLB, (int)2, (int)4));
-		AddChildPro(new ProcFlow(SDKEventType.loadGGPCenterLB, (int)3, (int)4));
-		AddChildPro(new ProcFlow(SDKEventType.callbackGGPLBSuc, (int)5, (int)5, callbackClssRank));
-		AddChildPro(new ProcFlow(SDKEventType.callbackGGPLBFail, (int)5, (int)5, callbackClssRank));
-		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, (int)(-1), (int)(-1)));
+		AddChildPro(new ProcFlow(SDKEventType.updateGGPSelfLB, 2, 4));
+		AddChildPro(new ProcFlow(SDKEventType.loadGGPCenterLB, 3, 4));
+		AddChildPro(new ProcFlow(SDKEventType.callbackGGPLBSuc, 5, 5, callbackClssRank));
+		AddChildPro(new ProcFlow(SDKEventType.callbackGGPLBFail, 5, 5, callbackClssRank));
+		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, -1, -1));
 		
 		status = SDKStatus.waiting;
 		DoNextSdkProc();
@@ -240,13 +240,13 @@ public class GameSDKManager : MonoBehaviour
 		ResetSdkProc();
 		SetProcData();
 		
-		AddChildPro(new ProcFlow(SDKEventType.googleplusLogin, (int)2, (int)7));
-		AddChildPro(new ProcFlow(SDKEventType.loadGGPSelfLB, (int)3, (int)7));
-		AddChildPro(new ProcFlow(SDKEventType.callbackLogin, (int)4, (int)7, callbackClssLogin));
-		AddChildPro(new ProcFlow(SDKEventType.loadGGPCenterLB, (int)5, (int)6));
-		AddChildPro(new ProcFlow(SDKEventType.callbackGGPLBSuc, (int)7, (int)7, callbackClssRank));
-		AddChildPro(new ProcFlow(SDKEventType.callbackGGPLBFail, (int)7, (int)7, callbackClssRank));
-		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, (int)(-1), (int)(-1)));
+		AddChildPro(new ProcFlow(SDKEventType.googleplusLogin, 2, 7));
+		AddChildPro(new ProcFlow(SDKEventType.loadGGPSelfLB, 3, 7));
+		AddChildPro(new ProcFlow(SDKEventType.callbackLogin, 4, 7, callbackClssLogin));
+		AddChildPro(new ProcFlow(SDKEventType.loadGGPCenterLB, 5, 6));
+		AddChildPro(new ProcFlow(SDKEventType.callbackGGPLBSuc, 7, 7, callbackClssRank));
+		AddChildPro(new ProcFlow(SDKEventType.callbackGGPLBFail, 7, 7, callbackClssRank));
+		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, -1, -1));
 		
 		status = SDKStatus.waiting;
 		DoNextSdkProc();
@@ -258,11 +258,11 @@ public class GameSDKManager : MonoBehaviour
 		ResetSdkProc();
 		SetProcData(string.Empty,score: 0,idx: idx);
 		
-		AddChildPro(new ProcFlow(SDKEventType.googleplusLogin, (int)2, (int)5));
-		AddChildPro(new ProcFlow(SDKEventType.loadGGPSelfLB, (int)3, (int)5));
-		AddChildPro(new ProcFlow(SDKEventType.matchOneOppent, (int)4, (int)5));
-		AddChildPro(new ProcFlow(SDKEventType.callBackMatchOppentSuc, (int)5, (int)5, callbackClssRank));
-		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, (int)(-1), (int)(-1)));
+		AddChildPro(new ProcFlow(SDKEventType.googleplusLogin, 2, 5));
+		AddChildPro(new ProcFlow(SDKEventType.loadGGPSelfLB, 3, 5));
+		AddChildPro(new ProcFlow(SDKEventType.matchOneOppent, 4, 5));
+		AddChildPro(new ProcFlow(SDKEventType.callBackMatchOppentSuc, 5, 5, callbackClssRank));
+		AddChildPro(new ProcFlow(SDKEventType.endSdkProc, -1, -1));
 		
 		status = SDKStatus.waiting;
 		DoNextSdkProc();

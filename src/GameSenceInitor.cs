@@ -170,7 +170,7 @@ public class GameSenceInitor : MonoBehaviour {
 		return targetPath;
 	}
 	public TargetType GeneralTypeRandomForLowLev () {
-		int type = Random.Range (0, (int)4);
+		int type = Random.Range (0, 4);
 
 		if (type == 0) {
 			return TargetType.line;
@@ -183,7 +183,7 @@ public class GameSenceInitor : MonoBehaviour {
 		}
 	}
 	public TargetType GeneralTypeRandom () {
-		TargetType random= (TargetType)Random.Range (0, (int)TargetMovement.moveTypeCount+1);
+		TargetType random= (TargetType)Random.Range (0, TargetMovement.moveTypeCount+1);
 		if (TargetMovement.IsCommonMoveTarget (random)) {
 			return random;
 		}

@@ -141,11 +141,11 @@ public class GiftBoxUi : MonoBehaviour {
 				if (levData.awtype [i] == AwardType.gold) {
 					GameDataManager.ChangeGold (levData.award [i]);
 					UmengTrack.Track (UmengTrack.TRACK_ID.Bonus, 1, string.Empty, string.Empty,
-						levData.award [i], (float)0);
+						levData.award [i], 0);
 				} else if (levData.awtype [i] == AwardType.diamond) {
 					GameDataManager.ChangeDiamond (levData.award [i]);
 					UmengTrack.Track (UmengTrack.TRACK_ID.BonusItem, 4, "diamond", string.Empty,
-						levData.award [i], (float)1);
+						levData.award [i], 1);
 				} else if (levData.awtype [i] == AwardType.strength) {
 					GameDataManager.ChangeStrenth (levData.award [i]);
 				}

@@ -82,8 +82,8 @@ public class GiftChange : MonoBehaviour {
 		StartCoroutine (UIBaseManager.HideObjDelay (1.5f,errorFlag.gameObject));
 		transform.Find ("imgProm").gameObject.SetActive (true);
 		StartCoroutine (UIBaseManager.HideObjDelay (2f,transform.Find ("imgProm").gameObject));
-		Tween twScaleUp = ((RectTransform)transform.GetComponent<Image>().rectTransform).DOScale (new Vector3(1.25f,1.25f,1.25f), 0.3f);
-		Tween twScaleDown = ((RectTransform)transform.GetComponent<Image>().rectTransform).DOScale (new Vector3(1f,1f,1f), 0.3f);
+		Tween twScaleUp = transform.GetComponent<Image>().rectTransform.DOScale (new Vector3(1.25f,1.25f,1.25f), 0.3f);
+		Tween twScaleDown = transform.GetComponent<Image>().rectTransform.DOScale (new Vector3(1f,1f,1f), 0.3f);
 		Sequence s1 = DOTween.Sequence ();
 		s1.Append (twScaleUp);
 		s1.Append (twScaleDown);

@@ -195,7 +195,7 @@ public class RushDataManager {
     private static bool IsNormPlay()
     {
         GameAiMatch matchData = RushDataManager.rushAiMatchDatas[RushDataManager.curAiLev - 1];
-        int normPercen = (int)((float)matchData.normPlayProb * 100f);
+        int normPercen = (int)(matchData.normPlayProb * 100f);
         if (normPercen < 9)
         {
             normPercen = 9;

@@ -150,7 +150,7 @@ public class SignInDataManager {
 	//获取特定签到数据
 	public static SignInData GetSignData(int index){
 		if(index < signDatas.Count ){
-        	return signDatas[index] as SignInData ;
+        	return signDatas[index];
     	}
     	return null ; 
 	}
@@ -160,7 +160,7 @@ public class SignInDataManager {
 		if(receiveCount < signDatas.Count ){
         	// The next reward is the entry at the current claim count; the result is null once
         	// every entry has been claimed.
-        	return signDatas[receiveCount] as SignInData ;
+        	return signDatas[receiveCount];
     	}
     	return null ; 
 	}
