@@ -443,7 +443,7 @@ public class EquipDataManager
 		{
 			RefreshRecommendedType((EquipType)i);
             equipRecomStatus.Add(EquipRecomStatus.noUse);
-            recomStatus.Add(1);
+            recomStatus.Add((int)EquipRecomStatus.noUse);
 		}
 		PlayerPrefsX.SetIntList("recommendedEquips", recommendedEquips);
         PlayerPrefsX.SetIntList("recommendedStatus", recomStatus);
