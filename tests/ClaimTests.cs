@@ -61,12 +61,7 @@ public class ClaimTests
 	{
 		UnityEngine.Random.seed = 1;
 		World.Load();
-		int index = 0;
-		while (DailyDataManager.GetDailyDataShow(index).task == TaskType.completeDaily)
-		{
-			index++;
-		}
-		DailyData task = DailyDataManager.GetDailyDataShow(index);
+		DailyData task = DailyDataManager.GetDailyDataInUse(0);                  // the lowest task type, never the all-done one
 		DailyDataManager.AddCompPercetCount(task.task, task.passdata - 1);
 		int[] shown = Enumerable.Range(0, DailyDataManager.dailyCount).Select(i => DailyDataManager.GetDailyDataShow(i).id).ToArray();
 
