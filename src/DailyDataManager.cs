@@ -60,7 +60,7 @@ public class DailyDataManager {
     static void ReorderDailyDataByType(){
         dailyInuse = new List<int>();
         List<int> savedInuse = PlayerPrefsX.GetIntList("dailyInuseIds");
-        bool keepSaved = savedInuse.Count == curTaskTypes.Count && !CDManager.IsDayRefresh(lastDailyTime) && !GameDataManager.isNeedRefreshData;
+        bool keepSaved = savedInuse.Count == curTaskTypes.Count && !IsNeedRefreshDaily();
         for (int i = 0; i < curTaskTypes.Count; i++) {
             //每天任务类型取自curTaskTypes
             int type = curTaskTypes [i];
@@ -85,7 +85,7 @@ public class DailyDataManager {
         }
         int picked = 0;
         List<int> savedTaskTypes = PlayerPrefsX.GetIntList("dailyTaskTypes");
-        if (savedTaskTypes.Count == dailyCount-1 && !CDManager.IsDayRefresh(lastDailyTime) && !GameDataManager.isNeedRefreshData) {
+        if (savedTaskTypes.Count == dailyCount-1 && !IsNeedRefreshDaily()) {
             curTaskTypes = savedTaskTypes;
             picked = dailyCount-1;
         }
@@ -168,9 +168,14 @@ public class DailyDataManager {
     }
 
     public static void CheckRefreshDailyTask(){
-        if (CDManager.IsDayRefresh(lastDailyTime)||GameDataManager.isNeedRefreshData) {
+        if (IsNeedRefreshDaily()) {
             RefreshDailyTask ();
         }
+    }
+
+    //新的一天或数据版本更新时需要刷新
+    static bool IsNeedRefreshDaily(){
+        return CDManager.IsDayRefresh(lastDailyTime)||GameDataManager.isNeedRefreshData;
     }
 
     public static bool GetTaskBitmap(int index){
