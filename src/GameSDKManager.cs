@@ -1004,6 +1004,7 @@ public class GameSDKManager : MonoBehaviour
 	
 	public void FacebookUpload(int data)
 	{
+		eventType=SDKEventType.sumbitScoreToFB;
 		if(GameConfig.isUseSDK)
 		{
 			UnityCallAndroid("facebookUpload", data);
