@@ -359,9 +359,13 @@ public class MissionUIManager : MonoBehaviour
         float posXRange = Screen.width/2 - 10;
         MusicManager.PlaySoundWithEvent(SoundEvent.reward);  
 
-        MissionDataManager.RemoveMissionAfterAward(index);
-
         int awardGold = GameLevTargetManager.BalanceMissionReward(index); 
+
+        MissionDataManager.RemoveMissionAfterAward(index);
+        GameDataManager.ChangeGold(awardGold);
+        //经验
+        GameDataManager.ChangeExp(Mathf.FloorToInt(
+            GameConfig.expMission * EquipDataManager.GetPropAdd(PropType.skill)));
 
 		for (int i = 0; i < awardImgCount; i++)
 		{
@@ -379,10 +383,6 @@ public class MissionUIManager : MonoBehaviour
             yield return null;
         }
     //------------------------------刷新界面------------------------
-        GameDataManager.ChangeGold(awardGold);
-        //经验
-        GameDataManager.ChangeExp(Mathf.FloorToInt(
-            GameConfig.expMission * EquipDataManager.GetPropAdd(PropType.skill)));
         //检测升级
         GameEventManager.CheckHasEvent(GameEventType.levup, this.GetComponent<LevelUpSubscriber>());
         txtGold.text = GameDataManager.gold.ToString();
