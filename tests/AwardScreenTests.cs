@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -167,6 +168,16 @@ public class AwardScreenTests
 
 // The mission select screen with its scene messages off.
 public class HandMadeMissionUi : MissionUIManager { void OnEnable() { } void OnDisable() { } void Update() { } }
+// A game screen that only notes which video answer reached it.
+public class VideoAnswerGameUi : GameUiManger
+{
+	public string answer;
+	void Awake() { }
+	void Start() { }
+	void Update() { }
+	public override void ViewAdvForExtralArrow() { answer = "watched"; }
+	public override void ViewAdvForExtralArrowFailed() { answer = "failed"; }
+}
 
 public class BillingAndVideoAnswerTests
 {
@@ -220,6 +231,35 @@ public class BillingAndVideoAnswerTests
 	}
 
 	[Fact]
+	public void AScoreSentToFacebookEndsItsFlowOnTheAnswer()
+	{
+		World.Load();
+		GameConfig.isUseSDK = false;
+		try
+		{
+			GameSDKManager.s_instance.BeginSumbitFBScoreProc(100);
+		}
+		finally
+		{
+			GameConfig.isUseSDK = true;
+		}
+
+		Assert.Equal(SDKStatus.idle, GameSDKManager.status);
+	}
+
+	[Fact]
+	public void AnExitedPrizeDrawVideoGivesNoExtraArrows()
+	{
+		World.Load();
+		VideoAnswerGameUi gameUi = new GameObject("GameUi").AddComponent<VideoAnswerGameUi>();
+
+		GameSDKManager.s_instance.ShowVideo(SDKEventType.viewAdvForDrawPrize, gameUi, 1);
+		GameSDKManager.s_instance.OnMessageVideoReward("0");               // the player left the video
+
+		Assert.Equal("failed", gameUi.answer);
+	}
+
+	[Fact]
 	public void AWatchedSkipVideoSkipsTheMission()
 	{
 		World.Load();
@@ -243,6 +283,29 @@ public class BillingAndVideoAnswerTests
 		Assert.Equal(4, MissionDataManager.GetCurMissionsPool().Count);
 		Assert.NotEqual(skipped, MissionDataManager.GetCurMissionData(0).id);
 		Assert.Equal(1, MissionDataManager.GetCompleteCount());
+	}
+
+	[Fact]
+	public void AMissionsGoldIsPaidWhenItsScreenClosesDuringTheGoldAnimation()
+	{
+		World.Load();
+		MissionDataManager.GenerateBitchMission();
+		HandMadeMissionUi missionUi = new GameObject("MissionUiController").AddComponent<HandMadeMissionUi>();
+		missionUi.imgAwardModel = new GameObject("imgAward", typeof(Image));
+		missionUi.cvsMission = Ui.Make(missionUi.gameObject, "cvsMission", typeof(Canvas)).GetComponent<Canvas>();
+		foreach (string list in new[] { "listTween", "listImgAward" })       // as the screen's OnEnable makes them
+		{
+			FieldInfo field = typeof(MissionUIManager).GetField(list, BindingFlags.NonPublic | BindingFlags.Instance);
+			field.SetValue(missionUi, Activator.CreateInstance(field.FieldType));
+		}
+		int gold = GameDataManager.gold, reward = GameLevTargetManager.BalanceMissionReward(4);
+
+		missionUi.AwardGoldEvent(4);                                       // the last of the five
+		missionUi.gameObject.SetActive(false);
+		World.Run(1f);
+
+		Assert.Equal(gold + reward, GameDataManager.gold);
+		Assert.Equal(4, MissionDataManager.GetCurMissionsPool().Count);
 	}
 }
 
